@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// Sets the slider's eventReceiver to the object named targetName; it stays unchanged if that
+/// object is absent.
+/// </summary>
+public class SetUISliderTarget : MonoBehaviour
+{
+	public string targetName="_LevelCenter";
+	
+	void Start()
+	{
+		GameObject _LevelCenter=GameObject.Find(targetName);
+		if(_LevelCenter)
+		{
+			GetComponent<UISlider>().eventReceiver=_LevelCenter;	
+		}else
+		{
+			print ("Cannot find "+targetName+" for "+gameObject.name+"'s slider eventReceiver");	
+		}
+	}
+}
