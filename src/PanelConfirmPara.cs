@@ -35,7 +35,7 @@ public class PanelNotiPara
 	public GameObject functionTarget;
 	public string functionName;
 	
-	public PanelNotiPara(string key,string label,GameObject functionTarget,string functionName)
+	public PanelNotiPara(string key,string label=null,GameObject functionTarget=null,string functionName=null)
 	{
 		this.key=key;
 		this.label=label;
@@ -55,7 +55,7 @@ public class PanelMessagePara
 	public float duration=2;
 	public string nextPanelName;
 	
-	public PanelMessagePara(string key,string label,float duration,string nextPanelName)
+	public PanelMessagePara(string key,string label=null,float duration=2,string nextPanelName=null)
 	{
 		this.key=key;
 		this.label=label;

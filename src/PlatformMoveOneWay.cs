@@ -11,7 +11,7 @@ public class PlatformMoveOneWay : MonoBehaviour
 	
 	void Start ()
 	{
-		NotificationCenter.DefaultCenter().AddObserver(this,"Reset");
+		NotificationCenter.DefaultCenter().AddObserver(this,"ResetModule");
 		startPos = transform.position;
 		endPos = startPos+endOffset;
 	}
@@ -60,10 +60,10 @@ public class PlatformMoveOneWay : MonoBehaviour
 		}
 	}
 	/// <summary>
-	/// Called through the "Reset" notification; the platform is returned to the start and waits for
+	/// Called through the "ResetModule" notification; the platform is returned to the start and waits for
 	/// the next touch.
 	/// </summary>
-	private void Reset()
+	private void ResetModule()
 	{
 		transform.position = startPos;
 		run = false;

@@ -951,7 +951,7 @@ public class SelectCenter : MonoBehaviour
 	
 	private void UpdateUICoin(float step)
 	{
-		uiCoinSet.transform.Find("CoinSetLabel").GetComponent<ChangeLabelFX>().ChangeLabelGradually(GameDataControl.gameData.userData.coin,step);
+		uiCoinSet.transform.Find("CoinSetLabel").GetComponent<ChangeLabelFX>().ChangeLabelGradually(GameDataControl.gameData.userData.coin,step,false,true);
 	}
 	
 	public IEnumerator SetBallDisplay(bool val)

@@ -1,0 +1,148 @@
+// Stand-in for the UI toolkit's widgets (NGUI 2.x API), not the toolkit: nothing is drawn; each widget
+// holds its state and sends the messages the toolkit sends.
+using UnityEngine;
+
+public class UIWidget : MonoBehaviour
+{
+	public enum Pivot
+	{
+		TopLeft,
+		Top,
+		TopRight,
+		Left,
+		Center,
+		Right,
+		BottomLeft,
+		Bottom,
+		BottomRight
+	}
+
+	public Color color = Color.white;
+	public Pivot pivot = Pivot.Center;
+}
+
+public class UILabel : UIWidget
+{
+	public string text = "";
+}
+
+public class UISprite : UIWidget
+{
+	public string spriteName = "";
+	public bool pixelPerfect;
+
+	public void MakePixelPerfect()
+	{
+		pixelPerfect = true;
+	}
+}
+
+/// <summary>A tween reduced to its switch: Play enables it and records the direction.</summary>
+public class UITweener : MonoBehaviour
+{
+	public AnimationOrTween.Direction direction = AnimationOrTween.Direction.Reverse;
+
+	public void Play(bool forward)
+	{
+		enabled = true;
+		direction = forward ? AnimationOrTween.Direction.Forward : AnimationOrTween.Direction.Reverse;
+	}
+
+	public void Reset()
+	{
+		direction = AnimationOrTween.Direction.Reverse;
+	}
+}
+
+public class UIButtonMessage : MonoBehaviour
+{
+	public GameObject target;
+	public string functionName;
+
+	void OnClick()
+	{
+		if (target != null && !string.IsNullOrEmpty(functionName))
+		{
+			target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+		}
+	}
+}
+
+public class UICheckbox : MonoBehaviour
+{
+	public static UICheckbox current;
+	public GameObject eventReceiver;
+	public string functionName = "OnActivate";
+	bool mChecked;
+
+	public bool isChecked
+	{
+		get { return mChecked; }
+		set
+		{
+			if (mChecked == value)
+			{
+				return;
+			}
+			mChecked = value;
+			current = this;
+			if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
+			{
+				eventReceiver.SendMessage(functionName, value, SendMessageOptions.DontRequireReceiver);
+			}
+		}
+	}
+
+	void OnClick()
+	{
+		isChecked = !isChecked;
+	}
+}
+
+public class UISlider : MonoBehaviour
+{
+	public GameObject eventReceiver;
+	public string functionName = "OnSliderChange";
+	float mValue;
+
+	public float sliderValue
+	{
+		get { return mValue; }
+		set
+		{
+			float clamped = Mathf.Clamp01(value);
+			if (mValue == clamped)
+			{
+				return;
+			}
+			mValue = clamped;
+			if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
+			{
+				eventReceiver.SendMessage(functionName, clamped, SendMessageOptions.DontRequireReceiver);
+			}
+		}
+	}
+}
+
+public class UIInput : MonoBehaviour
+{
+	public string text = "";
+}
+
+public class UIRoot : MonoBehaviour
+{
+}
+
+/// <summary>Measures real time between calls, so a script can ignore the time scale.</summary>
+public class IgnoreTimeScale : MonoBehaviour
+{
+	float lastTime = -1;
+
+	protected float UpdateRealTimeDelta()
+	{
+		float now = Time.realtimeSinceStartup;
+		float delta = lastTime < 0 ? 0 : now - lastTime;
+		lastTime = now;
+		return delta;
+	}
+}
