@@ -23,10 +23,87 @@ public abstract class GameTest : IDisposable
 		RewardBasedVideoAd.ResetForTest();
 		JavaSide.MyPay.AnswerPaid(false);
 		AppStore.RecordPurchase(false);
+		JavaSide.MyShare.sharedFiles.Clear();
+		NGUITools.lastSound = null;
 	}
 
 	public void Dispose()
 	{
 		Assert.Empty(Host.exceptions);
+	}
+}
+
+/// <summary>
+/// A level built by the start's scene builder, played as a player would.
+/// </summary>
+public abstract class LevelTest : GameTest
+{
+	protected static readonly Vector3 hold = new Vector3(0, -0.5f, -0.85f);
+
+	protected static LevelCenter level
+	{
+		get { return LevelCenter.Instance; }
+	}
+
+	protected static GameObject ball
+	{
+		get { return LevelCenter.Instance.player; }
+	}
+
+	protected static string panel
+	{
+		get { return UIPanelControl.Instance.currentPanelName; }
+	}
+
+	protected static void Load(string scene = "Level0")
+	{
+		Scenes.Register();
+		Host.LoadLevel(scene);
+	}
+
+	/// <summary>Loads the level, skips the preview, holds the phone and waits out the count-down.</summary>
+	protected static void StartLevel(string scene = "Level0")
+	{
+		GameDataControl.gameData.settingData.helpDisplay = false;
+		Load(scene);
+		Input.acceleration = hold;
+		Scenes.Run(1.6f);
+		Touch();
+		Scenes.Run(3.1f);
+	}
+
+	protected static void Touch()
+	{
+		Input.SetTouches(new Touch(new Vector2(400, 240), Vector2.zero, TouchPhase.Began));
+		Scenes.Run(0.02f);
+		Input.SetTouches();
+	}
+
+	protected static void Click(string button)
+	{
+		GameObject.Find(button).SendMessage("OnClick");
+	}
+
+	protected static GameObject Find(string name)
+	{
+		return GameObject.Find(name);
+	}
+
+	protected static string Text(string path)
+	{
+		string[] parts = path.Split(new[] { '/' }, 2);
+		Transform t = GameObject.Find(parts[0]).transform;
+		return (parts.Length > 1 ? t.Find(parts[1]) : t).GetComponent<UILabel>().text;
+	}
+
+	/// <summary>Stars lit on the result screen.</summary>
+	protected static int Stars()
+	{
+		int lit = 0;
+		foreach (UISprite star in Find("StarControlGameOver").GetComponentsInChildren<UISprite>())
+		{
+			lit += star.color == Color.white ? 1 : 0;
+		}
+		return lit;
 	}
 }

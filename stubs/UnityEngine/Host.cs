@@ -50,7 +50,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in LiveObjects())
 			{
-				if (go.transform.parent == null)
+				if (!go.destroyed && go.transform.parent == null)
 				{
 					DestroyNow(go);
 				}
@@ -73,7 +73,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in LiveObjects())
 			{
-				if (go.transform.parent == null && !go.persistent)
+				if (!go.destroyed && go.transform.parent == null && !go.persistent)
 				{
 					DestroyNow(go);
 				}
@@ -95,7 +95,7 @@ namespace UnityEngine
 			}
 			foreach (GameObject go in LiveObjects())
 			{
-				if (go.transform.parent == null)
+				if (!go.destroyed && go.transform.parent == null)
 				{
 					AwakeTree(go);
 				}

@@ -1,0 +1,386 @@
+// The engine's part for the game's scenes: what the scene files would hold. Each builder creates the
+// named objects that the scripts look up and sets the fields a scene sets; art and meshes are left out.
+using UnityEngine;
+
+public static class Scenes
+{
+	public static readonly string[] ballNames = { "Glass_Ball", "Wood_Ball", "Steel_Ball" };
+	public const float floorHeight = 0.5f;
+
+	public static void Register()
+	{
+		Host.RegisterScene("Level0", BuildLevel);
+		Host.RegisterScene("Level1", BuildLevel);
+	}
+
+	/// <summary>
+	/// Runs frames of 0.02 s for the given time, doing the physics engine's part for the ball: the
+	/// floor holds it up, and it enters each trigger it reaches.
+	/// </summary>
+	public static void Run(float seconds)
+	{
+		for (int i = 0; i < Mathf.RoundToInt(seconds / 0.02f); i++)
+		{
+			Host.Frame(0.02f);
+			GameObject ball = LevelCenter.Instance ? LevelCenter.Instance.player : null;
+			if (!ball || !ball.activeInHierarchy)
+			{
+				continue;
+			}
+			Vector3 pos = ball.transform.position;
+			if (pos.y < floorHeight)
+			{
+				ball.transform.position = new Vector3(pos.x, floorHeight, pos.z);
+				ball.rigidbody.velocity.y = 0;
+			}
+			foreach (SphereCollider trigger in Object.FindObjectsOfType<SphereCollider>())
+			{
+				bool near = trigger.isTrigger && Vector3.Distance(trigger.transform.position, ball.transform.position) < trigger.radius + 0.5f;
+				if (near && !touching.Contains(trigger))
+				{
+					Host.Trigger(trigger.gameObject, ball);
+				}
+				if (near)
+				{
+					touching.Add(trigger);
+				}
+				else
+				{
+					touching.Remove(trigger);
+				}
+			}
+		}
+	}
+
+	static readonly System.Collections.Generic.HashSet<Collider> touching = new System.Collections.Generic.HashSet<Collider>();
+
+	// A level: the spawn point and a checkpoint, ten crystals in a row up to the goal, hazards, and
+	// the moving parts, each off the row.
+	public static void BuildLevel()
+	{
+		Make("_LevelCenter").AddComponent<LevelCenter>();
+		Services();
+
+		GameObject cam = Make("Main Camera", null, new Vector3(0, 12, -20));
+		cam.tag = "MainCamera";
+		cam.transform.rotation = Quaternion.Euler(30, 0, 0);
+		cam.AddComponent<Camera>();
+		cam.AddComponent<CameraFollow>();
+
+		SpawnPoint(new Vector3(0, 0, 0), true, "Spawn Point");
+		SpawnPoint(new Vector3(0, 0, 60), false, "Checkpoint");
+		for (int i = 0; i < 10; i++)
+		{
+			Trigger<Crystal>("Crystal" + i, new Vector3(0, floorHeight, 10 * (i + 1)));
+		}
+		Trigger<Goal>("Goal", new Vector3(0, floorHeight, 110));
+		Trigger<TouchThenDead>("KillZone", new Vector3(0, -20, 0));
+
+		GameObject spikes = Trigger<TouchThenDead>("Spikes", new Vector3(20, 0, 10));
+		spikes.AddComponent<SpikeSet>();
+
+		GameObject laser = Make("Laser", null, new Vector3(-30, 1, 0));
+		Laser beam = laser.AddComponent<Laser>();
+		Make("Beam", laser).AddComponent<LineRenderer>();
+		beam.fxLaser = Make("FX_Laser", laser).AddComponent<ParticleSystem>();
+		beam.fxLaser.loop = true;
+		beam.fxLaserHit = Make("FX_LaserHit", laser);
+		Make("LaserWall", null, new Vector3(-30, 1, 40)).AddComponent<BoxCollider>().size = new Vector3(4, 4, 1);
+
+		GameObject oneWay = Make("PlatformMoveOneWay", null, new Vector3(40, 0, 0));
+		oneWay.AddComponent<BoxCollider>();
+		oneWay.AddComponent<PlatformMoveOneWay>().endOffset = new Vector3(0, 0, 10);
+
+		GameObject unstable = Make("PlatformUnstable", null, new Vector3(40, 0, 20));
+		unstable.AddComponent<BoxCollider>();
+		unstable.AddComponent<Rigidbody>();
+		unstable.AddComponent<PlatformUnstable>();
+		unstable.AddComponent<ModuleNeedReset>().defaultKinematic = true;
+
+		Make("PlatformMove", null, new Vector3(40, 0, 40)).AddComponent<PlatformMove>();
+		Make("PlatformRotate", null, new Vector3(40, 0, 60)).AddComponent<PlatformRotate>();
+		GameObject roller = Make("PlatformRoller", null, new Vector3(50, 0, 0));
+		roller.AddComponent<PlatformRoller>();
+		GameObject rollers = Make("Rollers", roller);
+		for (int i = 0; i < 3; i++)
+		{
+			Make("Roller" + i, rollers);
+		}
+		GameObject seesaw = Make("Seesaw", null, new Vector3(50, 0, 20));
+		seesaw.AddComponent<Rigidbody>().useGravity = false;
+		seesaw.AddComponent<Seesaw>();
+		Make("MovingBlock", null, new Vector3(50, 0, 40)).AddComponent<MoveUniformlyBackAndForth>();
+		Make("Magnet", null, new Vector3(60, 0, 0)).AddComponent<Magnet>();
+
+		Teleporter teleporterA = Trigger<Teleporter>("TeleporterA", new Vector3(60, 0, 20)).GetComponent<Teleporter>();
+		Teleporter teleporterB = Trigger<Teleporter>("TeleporterB", new Vector3(60, 0, 40)).GetComponent<Teleporter>();
+		teleporterA.relativeTeleporter = teleporterB;
+		teleporterB.relativeTeleporter = teleporterA;
+
+		GameObject lights = Make("Lights", null, new Vector3(70, 0, 0));
+		lights.AddComponent<LightControl>();
+		Make("Directional light", lights).AddComponent<Light>();
+		lights.transform.Find("Directional light").gameObject.SetActive(false);
+		Make("Spot light", lights).AddComponent<Light>();
+		TriggerControl lightSwitch = Trigger<TriggerControl>("LightSwitch", new Vector3(70, 0, 10)).GetComponent<TriggerControl>();
+		lightSwitch.target = lights;
+		lightSwitch.functionName = "SwitchLight";
+		Make("Light", lightSwitch.gameObject).AddComponent<Renderer>().sharedMaterial = new Material();
+
+		GameObject crate = Make("Crate", null, new Vector3(80, 0, 0));
+		crate.AddComponent<BoxCollider>();
+		crate.AddComponent<Rigidbody>().useGravity = false;
+		crate.AddComponent<ModuleNeedReset>();
+
+		GameObject sparks = Make("FX_Sparks", null, new Vector3(80, 0, 20));
+		sparks.AddComponent<ParticleSystem>();
+		sparks.AddComponent<AutoDestroyParticleSystem>();
+
+		GameObject ui = UIRoot();
+		GameObject prepare = Panel("PanelPrepare", ui);
+		GameObject levelSet = Make("LevelSet", prepare);
+		Label("Label", Make("Count", levelSet));
+		Label("Label", Make("Name", levelSet), "");
+		Label("SkipPreview", prepare);
+		GameObject countDown = Make("CountDown", prepare);
+		countDown.AddComponent<UITweener>();
+		Make("Sprite", countDown).AddComponent<UISprite>();
+
+		GameObject inGame = Panel("PanelInGame", ui);
+		Label("CoinInGame", inGame).gameObject.AddComponent<ChangeLabelFX>();
+		Make("Life_Icon", inGame).AddComponent<UISprite>();
+		Label("Life", inGame).gameObject.AddComponent<ChangeLabelFX>();
+		JoyStick("JoyStick_L", inGame, new Vector3(-300, -150, 0));
+		JoyStick("JoyStick_R", inGame, new Vector3(300, -150, 0));
+		Button("BtnBirdView_L", inGame, "OnPressBirdView");
+		Button("BtnBirdView_R", inGame, "OnPressBirdView");
+		Button("ButtonCalibrateInGame", inGame, "OnPressCalibrate");
+		Button("ButtonTurnLeft", inGame, "OnPressTurnLeft");
+		Button("ButtonTurnRight", inGame, "OnPressTurnRight");
+		Button("ButtonPause", inGame, "OnPressPause");
+		Indicator indicator = Make("Indicator", inGame).AddComponent<Indicator>();
+		indicator.foreground = Make("Foreground", indicator.gameObject).transform;
+		Make("TouchArea", inGame).AddComponent<TouchRotateCam>();
+
+		GameObject pause = Panel("PanelPause", ui);
+		Button("ButtonContinue", pause, "OnPressContinue");
+		Button("ButtonRetry", pause, "OnPressRetry");
+		Button("ButtonSelect", pause, "OnPressSelect");
+		Button("ButtonSettings", pause, "OnPressSettings");
+		Button("ButtonAbout", pause, "OnPressAbout");
+		Button("ButtonLeaderboard", pause, "OnPressLeaderBoard");
+
+		GameObject settings = Panel("PanelSettings", ui);
+		GameObject controlType = Make("ControlTypeCheckbox", settings);
+		Checkbox("0_Tilt", controlType, "OnActivateControlType");
+		Checkbox("1_JoyStickLeft", controlType, "OnActivateControlType");
+		Checkbox("2_JoyStickRight", controlType, "OnActivateControlType");
+		Checkbox("HelpDisplayCheckbox", settings, "OnActivateHelpDisplay");
+		Checkbox("LoadingDisplayCheckbox", settings, "OnActivateLoadingDisplay");
+		Checkbox("MuteCheckbox", settings, "OnActivateMute");
+		Checkbox("SlideCameraCheckbox", settings, "OnActivateSlideCamera");
+		Checkbox("ReverseCameraCheckbox", settings, "OnActivateReverseCamera");
+		GameObject slider = Make("CamRotSpeedSlider", settings);
+		slider.AddComponent<UISlider>().functionName = "OnCamRotSpeedSliderChange";
+		slider.AddComponent<SetUISliderTarget>();
+		Label("Val", slider);
+		Button("ButtonExitSettings", settings, "OnPressExitSettings");
+
+		Button("ButtonExitSelectControl", Panel("PanelSelectControl", ui), "OnPressExitSelectControl");
+		GameObject calibrate = Panel("PanelCalibrate", ui);
+		Button("ButtonStartCalibrate", calibrate, "OnPressStartCalibrate");
+		Button("ButtonExitCalibrate", calibrate, "OnPressExitCalibrate");
+		Button("ButtonExitAbout", Panel("PanelAbout", ui), "OnPressExitAbout");
+
+		GameObject win = Panel("PanelGameOverWin", ui);
+		Label("Label", Make("Count", Make("LevelSetWin", win)));
+		ElementControl stars = Make("StarControlGameOver", win).AddComponent<ElementControl>();
+		stars.starRankClip = Clip("StarRank");
+		for (int i = 0; i < 3; i++)
+		{
+			GameObject star = Make(i.ToString(), stars.gameObject);
+			star.AddComponent<UISprite>();
+			star.AddComponent<UITweener>();
+		}
+		Label("Time", win);
+		Label("Best", win, "NotFinished");
+		Label("Label", Make("GetCoin", win)).gameObject.AddComponent<ChangeLabelFX>();
+		Button("ButtonDoubleCoin", win, "OnPressDoubleCoin");
+		GameObject continueSet = Make("ButtonContinueSet", win);
+		Make("Background", Button("ButtonNextLevel", continueSet, "OnPressNextLevel")).AddComponent<UISprite>();
+		Button("ButtonRetryWin", continueSet, "OnPressRetry");
+		Button("ButtonSelectWin", continueSet, "OnPressSelect");
+		GameObject shareSet = Make("ButtonShareSet", win);
+		Button("ButtonShareResult", shareSet, "OnPressShareResult");
+		Button("ButtonShareResultNo", shareSet, "OnPressShareResultNo");
+		Make("ShareResultSet", win);
+		Make("UINewRecordResult", win).AddComponent<UITweener>();
+
+		GameObject lose = Panel("PanelGameOverLose", ui);
+		Button("ButtonRetryLose", lose, "OnPressRetry");
+		Button("ButtonSelectLose", lose, "OnPressSelect");
+	}
+
+	// The objects that every scene holds: sound, music, ads, the balls and the languages.
+	static void Services()
+	{
+		SoundCenter sound = Make("SoundCenter").AddComponent<SoundCenter>();
+		sound.ballHitClip = Clip("BallHit");
+		sound.ballRollClip = Clip("BallRoll");
+		sound.dieClip = Clip("Die");
+		sound.respawnClip = Clip("Respawn");
+		sound.getCoinClip = Clip("GetCoin");
+		sound.uiGetCoinPackClip = Clip("GetCoinPack");
+		sound.uiNewRecordClip = Clip("NewRecord");
+
+		Make("MusicCenter").AddComponent<MusicCenter>().tracks = new[] { Clip("Intro"), Clip("Level1"), Clip("Level2") };
+		Make("ADCenter").AddComponent<ADCenter>();
+
+		BallDatabase balls = Make("BallDatabase").AddComponent<BallDatabase>();
+		balls.ballPrefabs = new GameObject[ballNames.Length];
+		for (int i = 0; i < ballNames.Length; i++)
+		{
+			GameObject ball = Host.CreatePrefab(ballNames[i]);
+			ball.tag = "Player";
+			ball.AddComponent<SphereCollider>();
+			ball.AddComponent<Rigidbody>();
+			MarbleControl marble = ball.AddComponent<MarbleControl>();
+			marble.unlockPrice = 500 * i * i;
+			marble.topSpeedGrade = 2 + i;
+			marble.accelGrade = 4 - i;
+			marble.handleGrade = 3;
+			balls.ballPrefabs[i] = ball;
+		}
+
+		Make("Localization").AddComponent<Localization>().languages = new Object[] { Resources.Load("Chinese"), Resources.Load("English") };
+	}
+
+	// The UI root with the panel control and the panels that every scene shares.
+	static GameObject UIRoot()
+	{
+		GameObject ui = Make("UI Root");
+		ui.AddComponent<UIRoot>();
+		ui.AddComponent<UIPanelControl>();
+		ui.AddComponent<ShareCenter>();
+		ui.AddComponent<LocalizationInit>();
+		GameObject uiCamera = Make("Camera", ui, new Vector3(0, 0, -10));
+		uiCamera.AddComponent<Camera>();
+		uiCamera.AddComponent<UICamera>();
+		Make("CoinSet", ui);
+		Make("ExitPrompt", ui);
+
+		GameObject confirm = Panel("PanelConfirm", ui);
+		Label("LabelConfirm", confirm, "");
+		Make("ButtonConfirmYes", confirm).AddComponent<UIButtonMessage>();
+		Make("ButtonConfirmNo", confirm).AddComponent<UIButtonMessage>();
+		GameObject noti = Panel("PanelNoti", ui);
+		Label("LabelNoti", noti, "");
+		Make("ButtonNoti", noti).AddComponent<UIButtonMessage>();
+		Label("PanelMessageLabel", Panel("PanelMessage", ui), "");
+
+		GameObject loading = Panel("PanelLoading", ui);
+		Label("LoadingText", loading, "");
+		Label("Tip_Val", loading, "");
+		Make("Tip_Sprite", loading).AddComponent<UISprite>();
+		Make("LoadingBar", loading).AddComponent<UISlider>();
+
+		GameObject board = Panel("PanelLeaderboardFake", ui);
+		Label("TotalPlayer_Num", board);
+		Label("OnlinePlayer_Num", board);
+		Label("LeaderboardIndex", board);
+		Button("ButtonPreviousLeaderboard", board, "OnPressPreviousLeaderboard", "UI Root");
+		Button("ButtonNextLeaderboard", board, "OnPressNextLeaderboard", "UI Root");
+		Button("ButtonExitLeaderboard", board, "OnPressExitLeaderboard", "UI Root");
+		GameObject row = Host.CreatePrefab("LeaderboardContent");
+		row.AddComponent<UISprite>();
+		foreach (string column in new[] { "0_Ranking", "1_ID", "2_Country", "3_Score" })
+		{
+			Label(column, row);
+		}
+		Make("LeaderboardContentMount", board).AddComponent<Leaderboard>().uiLeaderboardContentPrefab = row;
+		return ui;
+	}
+
+	static void SpawnPoint(Vector3 position, bool initial, string name)
+	{
+		GameObject point = Make(name, null, position);
+		point.AddComponent<SphereCollider>().isTrigger = true;
+		point.AddComponent<SpawnPoint>().initial = initial;
+		Make("FX_Active", point).AddComponent<ParticleSystem>().loop = true;
+		Make("Point light", point).AddComponent<Light>();
+	}
+
+	static void JoyStick(string name, GameObject parent, Vector3 position)
+	{
+		GameObject stick = Make(name, parent, position);
+		stick.AddComponent<UIJoyStick>().target = Make("Thumb", stick, position).transform;
+	}
+
+	static GameObject Trigger<T>(string name, Vector3 position) where T : MonoBehaviour
+	{
+		GameObject go = Make(name, null, position);
+		go.AddComponent<SphereCollider>().isTrigger = true;
+		go.AddComponent<T>();
+		return go;
+	}
+
+	static GameObject Make(string name, GameObject parent = null)
+	{
+		GameObject go = new GameObject(name);
+		if (parent != null)
+		{
+			go.transform.parent = parent.transform;
+			go.transform.localPosition = Vector3.zero;
+		}
+		return go;
+	}
+
+	static GameObject Make(string name, GameObject parent, Vector3 position)
+	{
+		GameObject go = Make(name, parent);
+		go.transform.position = position;
+		return go;
+	}
+
+	static GameObject Panel(string name, GameObject ui)
+	{
+		GameObject panel = Make(name, ui);
+		panel.tag = "Panel";
+		panel.AddComponent<UITweener>();
+		return panel;
+	}
+
+	// A label; with a key, it also shows that key's text in the current language.
+	static UILabel Label(string name, GameObject parent, string key = null)
+	{
+		GameObject go = Make(name, parent);
+		UILabel label = go.AddComponent<UILabel>();
+		if (key != null)
+		{
+			go.AddComponent<UILocalize>().key = key;
+		}
+		return label;
+	}
+
+	static GameObject Button(string name, GameObject parent, string functionName, string targetName = "_LevelCenter")
+	{
+		GameObject go = Make(name, parent);
+		go.AddComponent<UIButtonMessage>().functionName = functionName;
+		go.AddComponent<SetUIButtonMessageTarget>().targetName = targetName;
+		return go;
+	}
+
+	static void Checkbox(string name, GameObject parent, string functionName)
+	{
+		GameObject go = Make(name, parent);
+		go.AddComponent<UICheckbox>().functionName = functionName;
+		go.AddComponent<SetUICheckBoxTarget>();
+	}
+
+	static AudioClip Clip(string name)
+	{
+		AudioClip clip = new AudioClip();
+		clip.name = name;
+		return clip;
+	}
+}
