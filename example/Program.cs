@@ -1,5 +1,5 @@
-// The start: does the engine's part for one level and plays it as a player would, printing what the
-// screens show.
+// The start: does the engine's part for the game's scenes and plays as a player would: a level to the
+// goal, then level select and the next level, printing what the screens show.
 using System;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -53,6 +53,61 @@ public static class Program
 		}
 		Print("Stars " + stars + ", coins in the purse " + GameDataControl.gameData.userData.coin
 			+ ", level 2 " + (GameDataControl.gameData.levelDataSaveArray[1].locked ? "locked" : "unlocked"));
+
+		// Share the result for 5 coins, then back to level select: page through the levels, pick
+		// level 2, look at the balls, start.
+		Click("ButtonShareResult");
+		Scenes.Run(2);
+		Click("ButtonSelectWin");
+		Scenes.Run(2);
+		ShowSelect();
+		Click("ButtonNextLevelPage");
+		Scenes.Run(0.1f);
+		ShowSelect();
+		Click("ButtonPreviousLevelPage");
+		Scenes.Run(0.1f);
+		Print("Press level 2");
+		GameObject.Find("LevelButtonPlace").transform.Find("1").GetChild(0).SendMessage("OnClick", null);
+		Scenes.Run(0.1f);
+		ShowBall();
+		Click("ButtonNextBall");
+		Scenes.Run(0.1f);
+		ShowBall();
+		Click("ButtonPreviousBall");
+		Scenes.Run(0.1f);
+		Click("ButtonStart");
+		Scenes.Run(7);
+		Scenes.Run(1.6f);
+		Show("Loaded " + Application.loadedLevelName, "LevelSet/Count/Label", "LevelSet/Name/Label");
+	}
+
+	static void ShowSelect()
+	{
+		string buttons = "";
+		foreach (Transform place in GameObject.Find("LevelButtonPlace").transform)
+		{
+			if (place.childCount > 0)
+			{
+				Transform button = place.GetChild(0);
+				bool locked = button.Find("Lock").GetComponent<UISprite>().enabled;
+				buttons += " " + button.Find("Index").GetComponent<UILabel>().text + (locked ? "(locked)" : "");
+			}
+		}
+		Show("Select page " + GameDataControl.gameData.userData.levelPageIndex + ":" + buttons
+			+ (GameObject.Find("MoreLevels") ? " more levels" : ""), "CoinSetLabel", "TotalStar");
+	}
+
+	static void ShowBall()
+	{
+		string ball = "Ball " + BallDatabase.Instance.ballPrefabs[GameDataControl.gameData.userData.ballIndex].name;
+		if (GameObject.Find("UnlockBall"))
+		{
+			Show(ball + " locked, price " + Text("Unlock_Ball_Price"), "BallDescription/Label", "UnlockedBallCount");
+		}
+		else
+		{
+			Show(ball + " lives", "MaxLife", "BallDescription/Label", "UnlockedBallCount");
+		}
 	}
 
 	static void Show(string screen, params string[] labels)
@@ -78,6 +133,7 @@ public static class Program
 
 	static void Click(string button)
 	{
+		Print("Press " + button);
 		GameObject.Find(button).SendMessage("OnClick");
 	}
 

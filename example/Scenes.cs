@@ -9,6 +9,7 @@ public static class Scenes
 
 	public static void Register()
 	{
+		Host.RegisterScene("Select", BuildSelect);
 		Host.RegisterScene("Level0", BuildLevel);
 		Host.RegisterScene("Level1", BuildLevel);
 	}
@@ -219,6 +220,100 @@ public static class Scenes
 		GameObject lose = Panel("PanelGameOverLose", ui);
 		Button("ButtonRetryLose", lose, "OnPressRetry");
 		Button("ButtonSelectLose", lose, "OnPressSelect");
+	}
+
+	// Level select, ball choice, prize wheel and shop.
+	static void BuildSelect()
+	{
+		GameObject center = Make("_SelectCenter");
+		SelectCenter select = center.AddComponent<SelectCenter>();
+		Services();
+		Make("_Backdrop").AddComponent<Renderer>().sharedMaterial = new Material();
+		Make("BallBase", null, new Vector3(0, 1, 5));
+		Make("FX_Star_Gush").AddComponent<ParticleSystem>();
+
+		GameObject levelButton = Host.CreatePrefab("LevelButton");
+		levelButton.AddComponent<UIButtonMessage>().functionName = "OnPressLevelOK";
+		levelButton.AddComponent<SetUIButtonMessageTarget>().targetName = "_SelectCenter";
+		Make("Background", levelButton).AddComponent<UISprite>().color = new Color(0.2f, 0.6f, 1);
+		Make("Lock", levelButton).AddComponent<UISprite>();
+		Label("Index", levelButton);
+		Elements("Stars", levelButton, 3);
+		select.uiLevelButtonPrefab = levelButton;
+
+		GameObject ui = UIRoot();
+		GameObject coinSet = ui.transform.Find("CoinSet").gameObject;
+		Label("CoinSetLabel", coinSet).gameObject.AddComponent<ChangeLabelFX>();
+		Make("Plus", Make("Icon", coinSet));
+		SelectButton("ButtonExtraCoin", ui, "OnPressExtraCoin");
+		SelectButton("ButtonMainMenu", ui, "OnPressMainMenu");
+
+		GameObject levels = Panel("PanelSelectLevel", ui);
+		GameObject place = Make("LevelButtonPlace", levels);
+		for (int i = 0; i < 6; i++)
+		{
+			Make(i.ToString(), place, new Vector3(150 * (i % 3), -150 * (i / 3), 0));
+		}
+		SelectButton("ButtonPreviousLevelPage", levels, "OnPressPreviousLevelPage");
+		SelectButton("ButtonNextLevelPage", levels, "OnPressNextLevelPage");
+		Label("MoreLevels", levels, "MoreLevels");
+		Label("TotalStar", levels);
+		SelectButton("ButtonUnlockAllLevels", levels, "OnPressUnlockAllLevels");
+		Label("Unlock_AllLevels_Price", levels);
+		SelectButton("ButtonPrizeWheelSign", levels, "OnPressEnterPrizeWheel");
+		SelectButton("ButtonEnterShop", levels, "OnPressEnterShop");
+
+		GameObject balls = Panel("PanelSelectBall", ui);
+		SelectButton("ButtonPreviousBall", balls, "OnPressPreviousBall");
+		SelectButton("ButtonNextBall", balls, "OnPressNextBall");
+		SelectButton("ButtonStart", balls, "OnPressStart");
+		SelectButton("ButtonSelectLevel", balls, "OnPressSelectLevel");
+		Label("UnlockedBallCount", balls);
+		Label("Label", Make("BallDescription", balls), "");
+		Elements("ParaSpeed", balls, 5);
+		Elements("ParaAccel", balls, 5);
+		Elements("ParaHandle", balls, 5);
+		Label("Unlock_Ball_Price", SelectButton("UnlockBall", balls, "OnPressUnlockBall"));
+		GameObject life = Make("MaxLifeSet", Make("ChangeBallLife", balls));
+		Make("MaxLife_Icon", life).AddComponent<UISprite>();
+		Label("MaxLife", life);
+		Label("AddMaxLife_Price", SelectButton("ButtonAddMaxLife", life, "OnPressAddMaxLife"));
+
+		GameObject wheelPanel = Panel("PanelPrizeWheel", ui);
+		PrizeWheel wheel = Make("PrizeWheel", wheelPanel).AddComponent<PrizeWheel>();
+		wheel.needleLoopClip = Clip("NeedleLoop");
+		wheel.pointer = Make("Pointer", wheel.gameObject).transform;
+		wheel.fxPointer = Make("FX_Pointer", wheel.pointer.gameObject);
+		wheel.fxPointer.AddComponent<ParticleSystem>().loop = true;
+		wheel.uiBtnStartPrizeWheel = SelectButton("ButtonStartPrizeWheel", wheelPanel, "OnPressStartPrizeWheel");
+		Label("RemainingTimes", wheelPanel);
+		Label("Label", Make("TimeLeft_Set", wheelPanel), "TimeLeft");
+		SelectButton("ButtonExitPrizeWheel", wheelPanel, "OnPressExitPrizeWheel");
+
+		GameObject shop = Panel("PanelShop", ui);
+		Label("Coin_Label_Small", SelectButton("ButtonBuySmall", shop, "OnPressBuySmall"));
+		Label("Coin_Label_Medium", SelectButton("ButtonBuyMedium", shop, "OnPressBuyMedium"));
+		Label("Coin_Label_Big", SelectButton("ButtonBuyBig", shop, "OnPressBuyBig"));
+		SelectButton("ButtonUnlockAllItems", shop, "OnPressUnlockAllItems");
+		SelectButton("ButtonRestore", shop, "OnPressRestore");
+		SelectButton("ButtonExitShop", shop, "OnPressExitShop");
+		Make("ShopNote", shop);
+	}
+
+	static GameObject SelectButton(string name, GameObject parent, string functionName)
+	{
+		return Button(name, parent, functionName, "_SelectCenter");
+	}
+
+	// A row of rating elements named "0", "1", ... for ElementControl.
+	static void Elements(string name, GameObject parent, int count)
+	{
+		GameObject go = Make(name, parent);
+		go.AddComponent<ElementControl>().elementNumber = count;
+		for (int i = 0; i < count; i++)
+		{
+			Make(i.ToString(), go).AddComponent<UISprite>();
+		}
 	}
 
 	// The objects that every scene holds: sound, music, ads, the balls and the languages.
