@@ -9,6 +9,8 @@ public static class Scenes
 
 	public static void Register()
 	{
+		Host.RegisterScene("Splash", BuildSplash);
+		Host.RegisterScene("Start", BuildStart);
 		Host.RegisterScene("Select", BuildSelect);
 		Host.RegisterScene("Level0", BuildLevel);
 		Host.RegisterScene("Level1", BuildLevel);
@@ -220,6 +222,49 @@ public static class Scenes
 		GameObject lose = Panel("PanelGameOverLose", ui);
 		Button("ButtonRetryLose", lose, "OnPressRetry");
 		Button("ButtonSelectLose", lose, "OnPressSelect");
+	}
+
+	static void BuildSplash()
+	{
+		GameObject splash = Make("Splash");
+		splash.AddComponent<UISprite>();
+		splash.AddComponent<SplashScreen>();
+	}
+
+	// The title screen: links, profile, leaderboard, language, and the two title cameras.
+	static void BuildStart()
+	{
+		Services();
+		Make("FontFix").AddComponent<FixFontBugs>().baseFont = new Font();
+
+		GameObject cam = Make("Main Camera", null, new Vector3(0, 5, -10));
+		cam.tag = "MainCamera";
+		cam.AddComponent<Camera>();
+		cam.AddComponent<StartSceneCamera>();
+		GameObject showcase = Make("Showcase");
+		GameObject orbitCam = Make("OrbitCamera", null, new Vector3(0, 0, -3));
+		orbitCam.AddComponent<Camera>();
+		CameraOrbit orbit = orbitCam.AddComponent<CameraOrbit>();
+		orbit.target = showcase.transform;
+		orbit.minDistance = 2;
+		orbit.maxDistance = 6;
+
+		GameObject ui = UIRoot();
+		ui.GetComponent<UIPanelControl>().currentPanelName = "PanelStart";
+		GameObject start = Panel("PanelStart", ui);
+		start.GetComponent<UITweener>().Play(true);
+		Label("Tip", start, "Tip0");
+		Make("ButtonLanguage", start).AddComponent<SelectLanguage>();
+		string[] links = { "Leaderboard", "Profile", "Promote1", "Promote2", "Promote3", "QQ", "QQGroup", "Email", "TapTap", "BiliBili", "Facebook", "Twitter", "Youtube", "Review" };
+		foreach (string link in links)
+		{
+			Button("Button" + link, start, "OnPress" + link, "UI Root");
+		}
+		GameObject profile = Panel("PanelProfile", ui);
+		Make("IDInput", profile).AddComponent<UIInput>();
+		Make("CountryInput", profile).AddComponent<UIInput>();
+		Make("CheatCodeInput", profile).AddComponent<UIInput>();
+		Button("ButtonExitProfile", profile, "OnPressExitProfile", "UI Root");
 	}
 
 	// Level select, ball choice, prize wheel and shop.

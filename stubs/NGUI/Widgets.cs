@@ -17,8 +17,15 @@ public class UIWidget : MonoBehaviour
 		BottomRight
 	}
 
-	public Color color = Color.white;
+	Color mColor = Color.white;
 	public Pivot pivot = Pivot.Center;
+
+	/// <summary>Each channel is kept within 0..1.</summary>
+	public Color color
+	{
+		get { return mColor; }
+		set { mColor = new Color(Mathf.Clamp01(value.r), Mathf.Clamp01(value.g), Mathf.Clamp01(value.b), Mathf.Clamp01(value.a)); }
+	}
 }
 
 public class UILabel : UIWidget
