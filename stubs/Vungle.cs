@@ -1,5 +1,5 @@
 // Stand-in for the Vungle ad SDK, not the SDK: no ad network here. A load makes the placement playable
-// at once (adPlayableEvent true) unless a test's call to SetNoFill says the network has none (then
+// at once (adPlayableEvent true, delivered at the next frame as the SDK's callbacks are) unless a test's call to SetNoFill says the network has none (then
 // adPlayableEvent false and a log line). Playing a playable ad raises started, then finished (a
 // completed view unless a test's call to CloseEarly ended it early), and the placement is used up.
 using System;
@@ -16,6 +16,8 @@ public static class Vungle
 	static readonly HashSet<string> playable = new HashSet<string>();
 	static bool noFill;
 	static bool closeEarly;
+	/// <summary>The placements played, in order.</summary>
+	public static readonly List<string> played = new List<string>();
 
 	public static event Action onInitializeEvent;
 	public static event Action<string> onAdStartedEvent;
@@ -39,6 +41,7 @@ public static class Vungle
 	public static void ResetForTest()
 	{
 		playable.Clear();
+		played.Clear();
 		noFill = closeEarly = false;
 		onInitializeEvent = null;
 		onAdStartedEvent = null;
@@ -49,20 +52,28 @@ public static class Vungle
 
 	public static void init(string appId, string[] placements)
 	{
-		if (onInitializeEvent != null) onInitializeEvent();
+		UnityEngine.Host.Later(() =>
+		{
+			if (onInitializeEvent != null) onInitializeEvent();
+		});
 	}
 
 	public static void loadAd(string placementId)
 	{
-		if (noFill)
+		bool fill = !noFill;
+		UnityEngine.Host.Later(() =>
 		{
-			playable.Remove(placementId);
-			if (onLogEvent != null) onLogEvent("No fill for " + placementId);
-			if (adPlayableEvent != null) adPlayableEvent(placementId, false);
-			return;
-		}
-		playable.Add(placementId);
-		if (adPlayableEvent != null) adPlayableEvent(placementId, true);
+			if (!fill)
+			{
+				playable.Remove(placementId);
+				if (onLogEvent != null) onLogEvent("No fill for " + placementId);
+			}
+			else
+			{
+				playable.Add(placementId);
+			}
+			if (adPlayableEvent != null) adPlayableEvent(placementId, fill);
+		});
 	}
 
 	public static void playAd(string placementId)
@@ -73,6 +84,7 @@ public static class Vungle
 		}
 		bool early = closeEarly;
 		closeEarly = false;
+		played.Add(placementId);
 		Console.WriteLine("Vungle: ad " + placementId + " played" + (early ? ", closed early" : ""));
 		if (onAdStartedEvent != null) onAdStartedEvent(placementId);
 		if (onAdFinishedEvent != null) onAdFinishedEvent(placementId, new AdFinishedArgs { IsCompletedView = !early });

@@ -20,7 +20,9 @@ public abstract class GameTest : IDisposable
 		SystemData.noAD = false;
 		AudioListener.volume = 1;
 		Vungle.ResetForTest();
-		RewardBasedVideoAd.ResetForTest();
+		MobileAds.ResetForTest();
+		JavaSide.MyGDTAD.bannerShown = false;
+		JavaSide.MyGDTAD.interstitialRequests = 0;
 		JavaSide.MyPay.AnswerPaid(false);
 		AppStore.RecordPurchase(false);
 		JavaSide.MyShare.sharedFiles.Clear();

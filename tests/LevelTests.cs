@@ -253,10 +253,12 @@ public class DamageTests : LevelTest
 		StartLevel();
 		GameObject crate = Find("Crate");
 		GameObject oneWay = Find("PlatformMoveOneWay");
+		GameObject unstable = Find("PlatformUnstable");
 		Host.Trigger(Find("Checkpoint"), ball);
 		Assert.True(Find("Checkpoint").transform.Find("FX_Active").gameObject.activeSelf);
 		Assert.False(Find("Spawn Point").transform.Find("FX_Active").gameObject.activeSelf);
 		crate.transform.position = new Vector3(85, 3, 5);
+		unstable.transform.position = new Vector3(40, -5, 20);
 		oneWay.SendMessage("OnCollisionEnter", new Collision(ball.collider, Vector3.zero));
 		Scenes.Run(2);
 		Assert.True(oneWay.transform.position.z > 1);
@@ -272,6 +274,8 @@ public class DamageTests : LevelTest
 		Assert.Equal("x1", Text("Life"));
 		Assert.Equal(new Vector3(80, 0, 0), crate.transform.position);
 		Assert.Equal(new Vector3(40, 0, 0), oneWay.transform.position);
+		Assert.Equal(new Vector3(40, 0, 20), unstable.transform.position);
+		Assert.True(unstable.rigidbody.isKinematic);
 		Assert.False(oneWay.GetComponent<PlatformMoveOneWay>().run);
 	}
 

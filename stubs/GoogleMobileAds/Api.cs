@@ -1,6 +1,6 @@
 // Stand-in for the AdMob SDK (GoogleMobileAds.Api), not the SDK: no ad network here. A load succeeds
-// at once (OnAdLoaded) unless a test's call to MobileAds.SetNoFill says the network has none (then
-// OnAdFailedToLoad with a message). Showing a loaded ad raises opening, then for a rewarded video the
+// at once (OnAdLoaded, delivered at the next frame as the SDK's callbacks are) unless a test's call to
+// MobileAds.SetNoFill says the network has none (then OnAdFailedToLoad with a message). Showing a loaded ad raises opening, then for a rewarded video the
 // reward, then closed, and the ad is used up; a test's call to CloseEarly skips the reward once.
 using System;
 
@@ -64,28 +64,40 @@ namespace GoogleMobileAds.Api
 			closeEarly = true;
 		}
 
-		internal static bool Load(object sender, EventHandler<EventArgs> loaded, EventHandler<AdFailedToLoadEventArgs> failed)
+		/// <summary>For a test only: a fresh SDK, with no handlers, no ads and no records.</summary>
+		public static void ResetForTest()
 		{
-			if (noFill)
+			noFill = false;
+			closeEarly = false;
+			RewardBasedVideoAd.instance = null;
+			BannerView.shown = false;
+			InterstitialAd.shownCount = 0;
+		}
+
+		// The result of a load reaches the handlers registered by then, at the next frame.
+		internal static void Load(Func<EventHandler<EventArgs>> loaded, Func<EventHandler<AdFailedToLoadEventArgs>> failed, object sender, Action<bool> setLoaded)
+		{
+			bool fill = !noFill;
+			UnityEngine.Host.Later(() =>
 			{
-				if (failed != null)
+				setLoaded(fill);
+				if (fill && loaded() != null)
 				{
-					failed(sender, new AdFailedToLoadEventArgs { Message = "No fill" });
+					loaded()(sender, EventArgs.Empty);
 				}
-				return false;
-			}
-			if (loaded != null)
-			{
-				loaded(sender, EventArgs.Empty);
-			}
-			return true;
+				else if (!fill && failed() != null)
+				{
+					failed()(sender, new AdFailedToLoadEventArgs { Message = "No fill" });
+				}
+			});
 		}
 	}
 
 	public class BannerView
 	{
 		bool loaded;
-		public bool isShown;
+		/// <summary>Whether a banner is on the screen.</summary>
+		public static bool shown;
 
 		public BannerView(string adUnitId, AdSize adSize, AdPosition position)
 		{
@@ -96,13 +108,13 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request)
 		{
-			loaded = MobileAds.Load(this, OnAdLoaded, OnAdFailedToLoad);
+			MobileAds.Load(() => OnAdLoaded, () => OnAdFailedToLoad, this, value => loaded = value);
 		}
 
 		public void Show()
 		{
-			isShown = loaded;
-			if (isShown)
+			shown = loaded;
+			if (shown)
 			{
 				Console.WriteLine("AdMob: banner shown");
 			}
@@ -110,18 +122,20 @@ namespace GoogleMobileAds.Api
 
 		public void Hide()
 		{
-			isShown = false;
+			shown = false;
 		}
 
 		public void Destroy()
 		{
-			loaded = isShown = false;
+			loaded = shown = false;
 		}
 	}
 
 	public class InterstitialAd
 	{
 		bool loaded;
+		/// <summary>How many interstitials were shown.</summary>
+		public static int shownCount;
 
 		public InterstitialAd(string adUnitId)
 		{
@@ -134,7 +148,7 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request)
 		{
-			loaded = MobileAds.Load(this, OnAdLoaded, OnAdFailedToLoad);
+			MobileAds.Load(() => OnAdLoaded, () => OnAdFailedToLoad, this, value => loaded = value);
 		}
 
 		public bool IsLoaded()
@@ -149,6 +163,7 @@ namespace GoogleMobileAds.Api
 				return;
 			}
 			loaded = false;
+			shownCount++;
 			Console.WriteLine("AdMob: interstitial shown");
 			if (OnAdOpening != null) OnAdOpening(this, EventArgs.Empty);
 			if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
@@ -162,7 +177,7 @@ namespace GoogleMobileAds.Api
 
 	public class RewardBasedVideoAd
 	{
-		static RewardBasedVideoAd instance;
+		internal static RewardBasedVideoAd instance;
 		bool loaded;
 
 		public static RewardBasedVideoAd Instance
@@ -177,14 +192,6 @@ namespace GoogleMobileAds.Api
 			}
 		}
 
-		/// <summary>For a test only: a fresh SDK, with no handlers and no ad.</summary>
-		public static void ResetForTest()
-		{
-			instance = null;
-			MobileAds.noFill = false;
-			MobileAds.closeEarly = false;
-		}
-
 		public event EventHandler<EventArgs> OnAdLoaded;
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 		public event EventHandler<EventArgs> OnAdOpening;
@@ -193,7 +200,7 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request, string adUnitId)
 		{
-			loaded = MobileAds.Load(this, OnAdLoaded, OnAdFailedToLoad);
+			MobileAds.Load(() => OnAdLoaded, () => OnAdFailedToLoad, this, value => loaded = value);
 		}
 
 		public bool IsLoaded()

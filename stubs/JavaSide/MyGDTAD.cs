@@ -8,6 +8,9 @@ namespace JavaSide
 	public class MyGDTAD : AndroidJavaObject
 	{
 		readonly string receiver;
+		/// <summary>Whether a banner was asked for and not hidden since, and how many interstitials were asked for.</summary>
+		public static bool bannerShown;
+		public static int interstitialRequests;
 
 		MyGDTAD(string receiver)
 		{
@@ -30,12 +33,15 @@ namespace JavaSide
 				case "CreateHandler":
 					break;
 				case "ShowBannerAd":
+					bannerShown = true;
 					Debug.Log("GDT: no banner ad");
 					GameObject.Find(receiver).SendMessage("OnNoGDTBanner", "");
 					break;
 				case "HideBannerAd":
+					bannerShown = false;
 					break;
 				case "ShowInterstitialAd":
+					interstitialRequests++;
 					Debug.Log("GDT: no interstitial ad");
 					GameObject.Find(receiver).SendMessage("OnNoGDTInters", "");
 					break;

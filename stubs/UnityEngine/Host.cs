@@ -15,6 +15,7 @@ namespace UnityEngine
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<Object> destroyQueue = new List<Object>();
+		static readonly List<Action> later = new List<Action>();
 		static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
 		static readonly List<string> sceneOrder = new List<string>();
 		static string pendingLevel;
@@ -59,6 +60,7 @@ namespace UnityEngine
 			behaviours.Clear();
 			coroutines.Clear();
 			destroyQueue.Clear();
+			later.Clear();
 			pendingLevel = null;
 			openedUrls.Clear();
 			exceptions.Clear();
@@ -118,6 +120,12 @@ namespace UnityEngine
 		public static void Frame(float dt)
 		{
 			Time.BeginFrame(dt);
+			Action[] calls = later.ToArray();
+			later.Clear();
+			foreach (Action call in calls)
+			{
+				call();
+			}
 			foreach (MonoBehaviour mb in Running(false))
 			{
 				if (!mb.started)
@@ -186,6 +194,12 @@ namespace UnityEngine
 		{
 			Send(a, "OnTriggerEnter", b.collider);
 			Send(b, "OnTriggerEnter", a.collider);
+		}
+
+		/// <summary>Runs at the start of the next frame, as a plug-in's callbacks reach the scripts.</summary>
+		internal static void Later(Action call)
+		{
+			later.Add(call);
 		}
 
 		internal static void Register(GameObject go)

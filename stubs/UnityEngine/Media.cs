@@ -189,10 +189,13 @@ namespace UnityEngine
 		public float volume = 1;
 		public bool loop;
 		public bool isPlaying;
+		/// <summary>How many times Play was called.</summary>
+		public int playCount;
 
 		public void Play()
 		{
 			isPlaying = true;
+			playCount++;
 		}
 
 		public void Stop()
