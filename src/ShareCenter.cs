@@ -7,8 +7,6 @@ using System.IO;
 /// </summary>
 public class ShareCenter : MonoBehaviour
 {
-	public string screenshotName = "Screenshot.png";
-
 	public void OnPressShare()
 	{
 		StartCoroutine(TakeScreenshotAndShareCo());
@@ -20,7 +18,7 @@ public class ShareCenter : MonoBehaviour
 	public IEnumerator TakeScreenshotAndShareCo()
 	{
 		yield return new WaitForEndOfFrame();
-		string path = Path.Combine(Application.persistentDataPath, screenshotName);
+		string path = Path.Combine(Application.persistentDataPath, "Screenshot.png");
 		Application.CaptureScreenshot(path);
 
 		AndroidJavaClass share = new AndroidJavaClass("com.share.MyShare");

@@ -98,13 +98,13 @@ public abstract class LevelTest : GameTest
 		return (parts.Length > 1 ? t.Find(parts[1]) : t).GetComponent<UILabel>().text;
 	}
 
-	/// <summary>Stars lit on the result screen.</summary>
-	protected static int Stars()
+	/// <summary>Rating elements lit (stars, ball stats).</summary>
+	protected static int Lit(Transform elements)
 	{
 		int lit = 0;
-		foreach (UISprite star in Find("StarControlGameOver").GetComponentsInChildren<UISprite>())
+		foreach (UISprite element in elements.GetComponentsInChildren<UISprite>())
 		{
-			lit += star.color == Color.white ? 1 : 0;
+			lit += element.color == Color.white ? 1 : 0;
 		}
 		return lit;
 	}

@@ -342,7 +342,7 @@ public class FinishTests : LevelTest
 		Assert.Equal("PanelGameOverWin", panel);
 		Assert.Equal("第 1 关  初次滚动", Text("LevelSetWin/Count/Label"));
 		Assert.Equal(MyTools.TimeToStringMSC(seconds), Text("Time"));
-		Assert.Equal(stars, Stars());
+		Assert.Equal(stars, Lit(Find("StarControlGameOver").transform));
 		Assert.Equal(stars, save.rank);
 		Assert.Equal(seconds, save.bestTime);
 		Assert.Equal(MyTools.TimeToStringMSC(seconds), Text("Best"));
@@ -362,7 +362,7 @@ public class FinishTests : LevelTest
 		level.time = 150;
 		Host.Trigger(Find("Goal"), ball);
 		Scenes.Run(12);
-		Assert.Equal(2, Stars());
+		Assert.Equal(2, Lit(Find("StarControlGameOver").transform));
 		Assert.Equal(3, save.rank);
 		Assert.Equal(100, save.bestTime);
 		Assert.Equal("01:40:00", Text("Best"));

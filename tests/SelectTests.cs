@@ -27,16 +27,6 @@ public abstract class SelectTest : LevelTest
 	{
 		button.SendMessage("OnClick", null);
 	}
-
-	protected static int Lit(Transform elements)
-	{
-		int lit = 0;
-		foreach (UISprite element in elements.GetComponentsInChildren<UISprite>())
-		{
-			lit += element.color == Color.white ? 1 : 0;
-		}
-		return lit;
-	}
 }
 
 // Job 8: level pages.

@@ -73,29 +73,36 @@ namespace GoogleMobileAds.Api
 			BannerView.shown = false;
 			InterstitialAd.shownCount = 0;
 		}
+	}
 
-		// The result of a load reaches the handlers registered by then, at the next frame.
-		internal static void Load(Func<EventHandler<EventArgs>> loaded, Func<EventHandler<AdFailedToLoadEventArgs>> failed, object sender, Action<bool> setLoaded)
+	/// <summary>What the formats share: a load whose result reaches the handlers at the next frame.</summary>
+	public abstract class LoadableAd
+	{
+		protected bool loaded;
+
+		public event EventHandler<EventArgs> OnAdLoaded;
+		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+
+		protected void Load()
 		{
-			bool fill = !noFill;
+			bool fill = !MobileAds.noFill;
 			UnityEngine.Host.Later(() =>
 			{
-				setLoaded(fill);
-				if (fill && loaded() != null)
+				loaded = fill;
+				if (fill && OnAdLoaded != null)
 				{
-					loaded()(sender, EventArgs.Empty);
+					OnAdLoaded(this, EventArgs.Empty);
 				}
-				else if (!fill && failed() != null)
+				else if (!fill && OnAdFailedToLoad != null)
 				{
-					failed()(sender, new AdFailedToLoadEventArgs { Message = "No fill" });
+					OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No fill" });
 				}
 			});
 		}
 	}
 
-	public class BannerView
+	public class BannerView : LoadableAd
 	{
-		bool loaded;
 		/// <summary>Whether a banner is on the screen.</summary>
 		public static bool shown;
 
@@ -103,12 +110,9 @@ namespace GoogleMobileAds.Api
 		{
 		}
 
-		public event EventHandler<EventArgs> OnAdLoaded;
-		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-
 		public void LoadAd(AdRequest request)
 		{
-			MobileAds.Load(() => OnAdLoaded, () => OnAdFailedToLoad, this, value => loaded = value);
+			Load();
 		}
 
 		public void Show()
@@ -131,9 +135,33 @@ namespace GoogleMobileAds.Api
 		}
 	}
 
-	public class InterstitialAd
+	/// <summary>A full-screen ad: shown at once, it opens, plays, closes and is used up.</summary>
+	public abstract class FullScreenAd : LoadableAd
 	{
-		bool loaded;
+		public event EventHandler<EventArgs> OnAdOpening;
+		public event EventHandler<EventArgs> OnAdClosed;
+
+		public bool IsLoaded()
+		{
+			return loaded;
+		}
+
+		protected void Present(string format, Action playing)
+		{
+			if (!loaded)
+			{
+				return;
+			}
+			loaded = false;
+			Console.WriteLine("AdMob: " + format + " shown");
+			if (OnAdOpening != null) OnAdOpening(this, EventArgs.Empty);
+			playing();
+			if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
+		}
+	}
+
+	public class InterstitialAd : FullScreenAd
+	{
 		/// <summary>How many interstitials were shown.</summary>
 		public static int shownCount;
 
@@ -141,32 +169,14 @@ namespace GoogleMobileAds.Api
 		{
 		}
 
-		public event EventHandler<EventArgs> OnAdLoaded;
-		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-		public event EventHandler<EventArgs> OnAdOpening;
-		public event EventHandler<EventArgs> OnAdClosed;
-
 		public void LoadAd(AdRequest request)
 		{
-			MobileAds.Load(() => OnAdLoaded, () => OnAdFailedToLoad, this, value => loaded = value);
-		}
-
-		public bool IsLoaded()
-		{
-			return loaded;
+			Load();
 		}
 
 		public void Show()
 		{
-			if (!loaded)
-			{
-				return;
-			}
-			loaded = false;
-			shownCount++;
-			Console.WriteLine("AdMob: interstitial shown");
-			if (OnAdOpening != null) OnAdOpening(this, EventArgs.Empty);
-			if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
+			Present("interstitial", () => shownCount++);
 		}
 
 		public void Destroy()
@@ -175,10 +185,9 @@ namespace GoogleMobileAds.Api
 		}
 	}
 
-	public class RewardBasedVideoAd
+	public class RewardBasedVideoAd : FullScreenAd
 	{
 		internal static RewardBasedVideoAd instance;
-		bool loaded;
 
 		public static RewardBasedVideoAd Instance
 		{
@@ -192,35 +201,21 @@ namespace GoogleMobileAds.Api
 			}
 		}
 
-		public event EventHandler<EventArgs> OnAdLoaded;
-		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-		public event EventHandler<EventArgs> OnAdOpening;
 		public event EventHandler<Reward> OnAdRewarded;
-		public event EventHandler<EventArgs> OnAdClosed;
 
 		public void LoadAd(AdRequest request, string adUnitId)
 		{
-			MobileAds.Load(() => OnAdLoaded, () => OnAdFailedToLoad, this, value => loaded = value);
-		}
-
-		public bool IsLoaded()
-		{
-			return loaded;
+			Load();
 		}
 
 		public void Show()
 		{
-			if (!loaded)
-			{
-				return;
-			}
-			loaded = false;
 			bool early = MobileAds.closeEarly;
 			MobileAds.closeEarly = false;
-			Console.WriteLine("AdMob: rewarded video shown" + (early ? ", closed early" : ""));
-			if (OnAdOpening != null) OnAdOpening(this, EventArgs.Empty);
-			if (!early && OnAdRewarded != null) OnAdRewarded(this, new Reward { Type = "coins", Amount = 1 });
-			if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
+			Present(early ? "rewarded video, closed early," : "rewarded video", () =>
+			{
+				if (!early && OnAdRewarded != null) OnAdRewarded(this, new Reward { Type = "coins", Amount = 1 });
+			});
 		}
 	}
 }

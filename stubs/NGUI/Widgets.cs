@@ -36,11 +36,9 @@ public class UILabel : UIWidget
 public class UISprite : UIWidget
 {
 	public string spriteName = "";
-	public bool pixelPerfect;
 
 	public void MakePixelPerfect()
 	{
-		pixelPerfect = true;
 	}
 }
 

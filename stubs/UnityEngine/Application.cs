@@ -38,7 +38,7 @@ namespace UnityEngine
 			Console.WriteLine("Application.Quit");
 		}
 
-		/// <summary>No screen here: the capture is a blank picture written to the file.</summary>
+		/// <summary>No screen here: an empty file stands for the capture.</summary>
 		public static void CaptureScreenshot(string filename)
 		{
 			File.WriteAllBytes(filename, new byte[0]);

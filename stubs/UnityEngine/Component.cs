@@ -139,11 +139,6 @@ namespace UnityEngine
 			Host.StopCoroutines(this, methodName);
 		}
 
-		public void StopAllCoroutines()
-		{
-			Host.StopCoroutines(this, null);
-		}
-
 		public static void print(object message)
 		{
 			Debug.Log(message);

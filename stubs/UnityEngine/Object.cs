@@ -125,13 +125,6 @@ namespace UnityEngine
 			Host.AwakeTree(go);
 			return clone;
 		}
-
-		public static Object Instantiate(Object original)
-		{
-			Object clone = Host.Clone(original);
-			Host.AwakeTree(clone as GameObject ?? (clone as Component).gameObject);
-			return clone;
-		}
 	}
 
 	public class MissingReferenceException : Exception

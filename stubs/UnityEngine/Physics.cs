@@ -15,7 +15,6 @@ namespace UnityEngine
 		public bool useGravity = true;
 		public bool isKinematic;
 		public Vector3 centerOfMass;
-		public Vector3 torque;
 		Vector3 force;
 
 		public Vector3 position
@@ -29,9 +28,9 @@ namespace UnityEngine
 			force += f;
 		}
 
+		/// <summary>No rotation is simulated.</summary>
 		public void AddRelativeTorque(Vector3 t)
 		{
-			torque += t;
 		}
 
 		public void WakeUp()

@@ -31,12 +31,6 @@ namespace UnityEngine
 			set { localScl = value; }
 		}
 
-		public Vector3 localEulerAngles
-		{
-			get { return localRot.eulerAngles; }
-			set { localRot = Quaternion.Euler(value); }
-		}
-
 		public Vector3 lossyScale
 		{
 			get { return parentTf == null ? localScl : Vector3.Scale(parentTf.lossyScale, localScl); }
@@ -68,11 +62,6 @@ namespace UnityEngine
 		public Vector3 up
 		{
 			get { return rotation * Vector3.up; }
-		}
-
-		public Vector3 right
-		{
-			get { return rotation * Vector3.right; }
 		}
 
 		public Vector3 TransformPoint(Vector3 point)
