@@ -124,7 +124,14 @@ namespace UnityEngine
 			later.Clear();
 			foreach (Action call in calls)
 			{
-				call();
+				try
+				{
+					call();
+				}
+				catch (Exception e)
+				{
+					Report(e);
+				}
 			}
 			foreach (MonoBehaviour mb in Running(false))
 			{
@@ -142,7 +149,7 @@ namespace UnityEngine
 			{
 				foreach (MonoBehaviour mb in Running(true))
 				{
-					InvokeMethod(mb, "FixedUpdate", null, true);
+					Tick(mb, "FixedUpdate");
 				}
 				foreach (GameObject go in LiveObjects())
 				{
@@ -156,12 +163,12 @@ namespace UnityEngine
 			Time.EndFixedSteps();
 			foreach (MonoBehaviour mb in Running(true))
 			{
-				InvokeMethod(mb, "Update", null, true);
+				Tick(mb, "Update");
 			}
 			ResumeCoroutines(false);
 			foreach (MonoBehaviour mb in Running(true))
 			{
-				InvokeMethod(mb, "LateUpdate", null, true);
+				Tick(mb, "LateUpdate");
 			}
 			ResumeCoroutines(true);
 			Object[] queued = destroyQueue.ToArray();
@@ -176,6 +183,15 @@ namespace UnityEngine
 				string level = pendingLevel;
 				pendingLevel = null;
 				LoadLevel(level);
+			}
+		}
+
+		// An earlier script of the same pass may have switched this one off.
+		static void Tick(MonoBehaviour mb, string methodName)
+		{
+			if (!mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy)
+			{
+				InvokeMethod(mb, methodName, null, true);
 			}
 		}
 
