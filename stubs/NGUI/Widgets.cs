@@ -59,14 +59,39 @@ public class UITweener : MonoBehaviour
 	}
 }
 
+/// <summary>Sends functionName to the target when a touch clicks the button, presses it or lets it go.</summary>
 public class UIButtonMessage : MonoBehaviour
 {
+	public enum Trigger
+	{
+		OnClick,
+		OnPress,
+		OnRelease
+	}
+
 	public GameObject target;
 	public string functionName;
+	public Trigger trigger = Trigger.OnClick;
+
+	void OnPress(bool isPressed)
+	{
+		if (trigger == (isPressed ? Trigger.OnPress : Trigger.OnRelease))
+		{
+			Send();
+		}
+	}
 
 	void OnClick()
 	{
-		if (target != null && !string.IsNullOrEmpty(functionName))
+		if (trigger == Trigger.OnClick)
+		{
+			Send();
+		}
+	}
+
+	void Send()
+	{
+		if (enabled && target != null && !string.IsNullOrEmpty(functionName))
 		{
 			target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
 		}
