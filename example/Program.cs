@@ -11,22 +11,22 @@ public static class Program
 		Scenes.Register();
 		Host.LoadLevel("Level0");
 
-		Scenes.Run(1.6f);
+		Host.Run(1.6f);
 		Show("Prepare", "LevelSet/Count/Label", "LevelSet/Name/Label");
 
 		Input.SetTouches(new Touch(new Vector2(400, 240), Vector2.zero, TouchPhase.Began));
-		Scenes.Run(0.02f);
+		Host.Run(0.02f);
 		Input.SetTouches();
 		Print("Preview skipped by a touch");
 
 		// The player holds the phone tilted toward them; the count-down takes that as level.
 		Input.acceleration = new Vector3(0, -0.5f, -0.85f);
-		Scenes.Run(3.5f);
+		Host.Run(3.5f);
 		Print("State " + LevelCenter.Instance.gameState + ", panel " + UIPanelControl.Instance.currentPanelName);
 		if (UIPanelControl.Instance.currentPanelName == "PanelSelectControl")
 		{
 			Click("ButtonExitSelectControl");
-			Scenes.Run(0.02f);
+			Host.Run(0.02f);
 		}
 		Show("In game", "Life", "CoinInGame");
 
@@ -35,7 +35,7 @@ public static class Program
 		string crystals = Text("CoinInGame");
 		for (int i = 0; i < 3000 && LevelCenter.Instance.gameState == GameState.InGame; i++)
 		{
-			Scenes.Run(0.02f);
+			Host.Run(0.02f);
 			if (Text("CoinInGame") != crystals)
 			{
 				crystals = Text("CoinInGame");
@@ -44,7 +44,7 @@ public static class Program
 		}
 		Input.acceleration = new Vector3(0, -0.5f, -0.85f);
 
-		Scenes.Run(12);
+		Host.Run(12);
 		Show("Result", "LevelSetWin/Count/Label", "Time", "Best", "GetCoin/Label");
 		int stars = 0;
 		foreach (UISprite star in GameObject.Find("StarControlGameOver").GetComponentsInChildren<UISprite>())
@@ -57,27 +57,27 @@ public static class Program
 		// Share the result for 5 coins, then back to level select: page through the levels, pick
 		// level 2, look at the balls, start.
 		Click("ButtonShareResult");
-		Scenes.Run(2);
+		Host.Run(2);
 		Click("ButtonSelectWin");
-		Scenes.Run(2);
+		Host.Run(2);
 		ShowSelect();
 		Click("ButtonNextLevelPage");
-		Scenes.Run(0.1f);
+		Host.Run(0.1f);
 		ShowSelect();
 		Click("ButtonPreviousLevelPage");
-		Scenes.Run(0.1f);
+		Host.Run(0.1f);
 		Print("Press level 2");
-		GameObject.Find("LevelButtonPlace").transform.Find("1").GetChild(0).SendMessage("OnClick", null);
-		Scenes.Run(0.1f);
+		UICamera.Click(GameObject.Find("LevelButtonPlace").transform.Find("1").GetChild(0).gameObject);
+		Host.Run(0.1f);
 		ShowBall();
 		Click("ButtonNextBall");
-		Scenes.Run(0.1f);
+		Host.Run(0.1f);
 		ShowBall();
 		Click("ButtonPreviousBall");
-		Scenes.Run(0.1f);
+		Host.Run(0.1f);
 		Click("ButtonStart");
-		Scenes.Run(7);
-		Scenes.Run(1.6f);
+		Host.Run(7);
+		Host.Run(1.6f);
 		Show("Loaded " + Application.loadedLevelName, "LevelSet/Count/Label", "LevelSet/Name/Label");
 	}
 
@@ -134,7 +134,7 @@ public static class Program
 	static void Click(string button)
 	{
 		Print("Press " + button);
-		GameObject.Find(button).SendMessage("OnClick");
+		UICamera.Click(GameObject.Find(button));
 	}
 
 	static void Print(string line)

@@ -5,60 +5,22 @@ using UnityEngine;
 public static class Scenes
 {
 	public static readonly string[] ballNames = { "Glass_Ball", "Wood_Ball", "Steel_Ball" };
-	public const float floorHeight = 0.5f;
 
 	public static void Register()
 	{
 		Host.RegisterScene("Splash", BuildSplash);
 		Host.RegisterScene("Start", BuildStart);
 		Host.RegisterScene("Select", BuildSelect);
-		Host.RegisterScene("Level0", BuildLevel);
-		Host.RegisterScene("Level1", BuildLevel);
-	}
-
-	/// <summary>
-	/// Runs frames of 0.02 s for the given time, doing the physics engine's part for the ball: the
-	/// floor holds it up, and it enters each trigger it reaches.
-	/// </summary>
-	public static void Run(float seconds)
-	{
-		for (int i = 0; i < Mathf.RoundToInt(seconds / 0.02f); i++)
+		for (int i = 0; i < SystemData.totalLevelNumber; i++)
 		{
-			Host.Frame(0.02f);
-			GameObject ball = LevelCenter.Instance ? LevelCenter.Instance.player : null;
-			if (!ball || !ball.activeInHierarchy)
-			{
-				continue;
-			}
-			Vector3 pos = ball.transform.position;
-			if (pos.y < floorHeight)
-			{
-				ball.transform.position = new Vector3(pos.x, floorHeight, pos.z);
-				ball.rigidbody.velocity.y = 0;
-			}
-			foreach (SphereCollider trigger in Object.FindObjectsOfType<SphereCollider>())
-			{
-				bool near = trigger.isTrigger && Vector3.Distance(trigger.transform.position, ball.transform.position) < trigger.radius + 0.5f;
-				if (near && !touching.Contains(trigger))
-				{
-					Host.Trigger(trigger.gameObject, ball);
-				}
-				if (near)
-				{
-					touching.Add(trigger);
-				}
-				else
-				{
-					touching.Remove(trigger);
-				}
-			}
+			Host.RegisterScene("Level" + i, BuildLevel);
 		}
 	}
 
-	static readonly System.Collections.Generic.HashSet<Collider> touching = new System.Collections.Generic.HashSet<Collider>();
-
-	// A level: the spawn point and a checkpoint, ten crystals in a row up to the goal, hazards, and
-	// the moving parts, each off the row.
+	// A level on a floor whose top is at y = 0, with an edge all round and a kill zone below: the
+	// spawn point, ten crystals in a row up to the goal with a checkpoint and a low-friction stretch
+	// on the way, hazards and parts beside the row, and the moving platforms off the floor's right
+	// edge (x = 35), their tops level with it.
 	public static void BuildLevel()
 	{
 		Make("_LevelCenter").AddComponent<LevelCenter>();
@@ -70,74 +32,69 @@ public static class Scenes
 		cam.AddComponent<Camera>();
 		cam.AddComponent<CameraFollow>();
 
+		Box("Floor", new Vector3(0, -0.5f, 58), new Vector3(70, 1, 124));
+		Box("Pipe", new Vector3(0, -0.5f, 30), new Vector3(4, 1, 20)).sharedMaterial = new PhysicMaterial { name = "Pipe_LowFriction" };
+		BoxCollider killZone = Box("KillZone", new Vector3(0, -20, 58), new Vector3(300, 10, 300));
+		killZone.isTrigger = true;
+		killZone.gameObject.AddComponent<TouchThenDead>();
+
 		SpawnPoint(new Vector3(0, 0, 0), true, "Spawn Point");
 		SpawnPoint(new Vector3(0, 0, 60), false, "Checkpoint");
 		for (int i = 0; i < 10; i++)
 		{
-			Trigger<Crystal>("Crystal" + i, new Vector3(0, floorHeight, 10 * (i + 1)));
+			Trigger<Crystal>("Crystal" + i, new Vector3(0, 0.5f, 10 * (i + 1)));
 		}
-		Trigger<Goal>("Goal", new Vector3(0, floorHeight, 110));
-		Trigger<TouchThenDead>("KillZone", new Vector3(0, -20, 0));
+		Trigger<Goal>("Goal", new Vector3(0, 0.5f, 110));
 
-		GameObject spikes = Trigger<TouchThenDead>("Spikes", new Vector3(20, 0, 10));
-		spikes.AddComponent<SpikeSet>();
+		Trigger<TouchThenDead>("Spikes", new Vector3(20, 0, 10)).AddComponent<SpikeSet>();
 
-		GameObject laser = Make("Laser", null, new Vector3(-30, 1, 0));
+		GameObject laser = Make("Laser", null, new Vector3(-30, 0.5f, 0));
 		Laser beam = laser.AddComponent<Laser>();
 		Make("Beam", laser).AddComponent<LineRenderer>();
 		beam.fxLaser = Make("FX_Laser", laser).AddComponent<ParticleSystem>();
 		beam.fxLaser.loop = true;
 		beam.fxLaserHit = Make("FX_LaserHit", laser);
-		Make("LaserWall", null, new Vector3(-30, 1, 40)).AddComponent<BoxCollider>().size = new Vector3(4, 4, 1);
+		Box("LaserWall", new Vector3(-30, 1, 40), new Vector3(4, 4, 1));
 
-		GameObject oneWay = Make("PlatformMoveOneWay", null, new Vector3(40, 0, 0));
-		oneWay.AddComponent<BoxCollider>();
-		oneWay.AddComponent<PlatformMoveOneWay>().endOffset = new Vector3(0, 0, 10);
+		Teleporter teleporterA = Trigger<Teleporter>("TeleporterA", new Vector3(20, 0, 40)).GetComponent<Teleporter>();
+		Teleporter teleporterB = Trigger<Teleporter>("TeleporterB", new Vector3(20, 0, 80)).GetComponent<Teleporter>();
+		teleporterA.relativeTeleporter = teleporterB;
+		teleporterB.relativeTeleporter = teleporterA;
 
-		GameObject unstable = Make("PlatformUnstable", null, new Vector3(40, 0, 20));
-		unstable.AddComponent<BoxCollider>();
+		GameObject lights = Make("Lights");
+		lights.AddComponent<LightControl>();
+		Make("Directional light", lights).AddComponent<Light>();
+		lights.transform.Find("Directional light").gameObject.SetActive(false);
+		Make("Spot light", lights).AddComponent<Light>();
+		TriggerControl lightSwitch = Trigger<TriggerControl>("LightSwitch", new Vector3(-20, 0, 60)).GetComponent<TriggerControl>();
+		lightSwitch.target = lights;
+		lightSwitch.functionName = "SwitchLight";
+		Make("Light", lightSwitch.gameObject).AddComponent<Renderer>().sharedMaterial = new Material();
+
+		Make("Magnet", null, new Vector3(-20, 0, 100)).AddComponent<Magnet>();
+		Box("MovingBlock", new Vector3(25, 0.5f, 100), Vector3.one).gameObject.AddComponent<MoveUniformlyBackAndForth>();
+
+		GameObject sparks = Make("FX_Sparks", null, new Vector3(25, 0, 20));
+		sparks.AddComponent<ParticleSystem>();
+		sparks.AddComponent<AutoDestroyParticleSystem>();
+
+		Platform("PlatformMoveOneWay", 0).AddComponent<PlatformMoveOneWay>().endOffset = new Vector3(0, 0, 10);
+		GameObject unstable = Platform("PlatformUnstable", 20);
 		unstable.AddComponent<Rigidbody>();
 		unstable.AddComponent<PlatformUnstable>();
 		unstable.AddComponent<ModuleNeedReset>().defaultKinematic = true;
-
-		Make("PlatformMove", null, new Vector3(40, 0, 40)).AddComponent<PlatformMove>();
-		Make("PlatformRotate", null, new Vector3(40, 0, 60)).AddComponent<PlatformRotate>();
-		GameObject roller = Make("PlatformRoller", null, new Vector3(50, 0, 0));
+		Platform("PlatformMove", 40).AddComponent<PlatformMove>().endOffset = new Vector3(0, 0, 6);
+		Platform("PlatformRotate", 60).AddComponent<PlatformRotate>();
+		GameObject roller = Platform("PlatformRoller", 80);
 		roller.AddComponent<PlatformRoller>();
 		GameObject rollers = Make("Rollers", roller);
 		for (int i = 0; i < 3; i++)
 		{
 			Make("Roller" + i, rollers);
 		}
-		GameObject seesaw = Make("Seesaw", null, new Vector3(50, 0, 20));
+		GameObject seesaw = Platform("Seesaw", 100);
 		seesaw.AddComponent<Rigidbody>().useGravity = false;
 		seesaw.AddComponent<Seesaw>();
-		Make("MovingBlock", null, new Vector3(50, 0, 40)).AddComponent<MoveUniformlyBackAndForth>();
-		Make("Magnet", null, new Vector3(60, 0, 0)).AddComponent<Magnet>();
-
-		Teleporter teleporterA = Trigger<Teleporter>("TeleporterA", new Vector3(60, 0, 20)).GetComponent<Teleporter>();
-		Teleporter teleporterB = Trigger<Teleporter>("TeleporterB", new Vector3(60, 0, 40)).GetComponent<Teleporter>();
-		teleporterA.relativeTeleporter = teleporterB;
-		teleporterB.relativeTeleporter = teleporterA;
-
-		GameObject lights = Make("Lights", null, new Vector3(70, 0, 0));
-		lights.AddComponent<LightControl>();
-		Make("Directional light", lights).AddComponent<Light>();
-		lights.transform.Find("Directional light").gameObject.SetActive(false);
-		Make("Spot light", lights).AddComponent<Light>();
-		TriggerControl lightSwitch = Trigger<TriggerControl>("LightSwitch", new Vector3(70, 0, 10)).GetComponent<TriggerControl>();
-		lightSwitch.target = lights;
-		lightSwitch.functionName = "SwitchLight";
-		Make("Light", lightSwitch.gameObject).AddComponent<Renderer>().sharedMaterial = new Material();
-
-		GameObject crate = Make("Crate", null, new Vector3(80, 0, 0));
-		crate.AddComponent<BoxCollider>();
-		crate.AddComponent<Rigidbody>().useGravity = false;
-		crate.AddComponent<ModuleNeedReset>();
-
-		GameObject sparks = Make("FX_Sparks", null, new Vector3(80, 0, 20));
-		sparks.AddComponent<ParticleSystem>();
-		sparks.AddComponent<AutoDestroyParticleSystem>();
 
 		GameObject ui = UIRoot();
 		GameObject prepare = Panel("PanelPrepare", ui);
@@ -155,8 +112,11 @@ public static class Scenes
 		Label("Life", inGame).gameObject.AddComponent<ChangeLabelFX>();
 		JoyStick("JoyStick_L", inGame, new Vector3(-300, -150, 0));
 		JoyStick("JoyStick_R", inGame, new Vector3(300, -150, 0));
-		Button("BtnBirdView_L", inGame, "OnPressBirdView");
-		Button("BtnBirdView_R", inGame, "OnPressBirdView");
+		HeldButton("BtnBirdView_L", inGame, "BirdView");
+		HeldButton("BtnBirdView_R", inGame, "BirdView");
+		HeldButton("ButtonBrake", inGame, "Brake");
+		Button("ButtonCamera", inGame, "OnPressCamera");
+		Button("ButtonSelectControl", inGame, "OnPressSelectControl");
 		Button("ButtonCalibrateInGame", inGame, "OnPressCalibrate");
 		Button("ButtonTurnLeft", inGame, "OnPressTurnLeft");
 		Button("ButtonTurnRight", inGame, "OnPressTurnRight");
@@ -456,6 +416,19 @@ public static class Scenes
 		stick.AddComponent<UIJoyStick>().target = Make("Thumb", stick, position).transform;
 	}
 
+	static BoxCollider Box(string name, Vector3 position, Vector3 size)
+	{
+		BoxCollider box = Make(name, null, position).AddComponent<BoxCollider>();
+		box.size = size;
+		return box;
+	}
+
+	// A platform 6 by 6 just beyond the floor's right edge, at the given z.
+	static GameObject Platform(string name, float z)
+	{
+		return Box(name, new Vector3(38, -0.25f, z), new Vector3(6, 0.5f, 6)).gameObject;
+	}
+
 	static GameObject Trigger<T>(string name, Vector3 position) where T : MonoBehaviour
 	{
 		GameObject go = Make(name, null, position);
@@ -508,6 +481,16 @@ public static class Scenes
 		go.AddComponent<UIButtonMessage>().functionName = functionName;
 		go.AddComponent<SetUIButtonMessageTarget>().targetName = targetName;
 		return go;
+	}
+
+	// A button held down: "OnPress" + action when pressed, "OnRelease" + action when let go.
+	static void HeldButton(string name, GameObject parent, string action)
+	{
+		GameObject go = Button(name, parent, "OnPress" + action);
+		go.GetComponent<UIButtonMessage>().trigger = UIButtonMessage.Trigger.OnPress;
+		UIButtonMessage release = go.AddComponent<UIButtonMessage>();
+		release.functionName = "OnRelease" + action;
+		release.trigger = UIButtonMessage.Trigger.OnRelease;
 	}
 
 	static void Checkbox(string name, GameObject parent, string functionName)

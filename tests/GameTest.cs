@@ -40,7 +40,12 @@ public abstract class GameTest : IDisposable
 /// </summary>
 public abstract class LevelTest : GameTest
 {
+	// The phone's tilt: held as at calibration, or tipped to roll the ball forward, back, left, right.
 	protected static readonly Vector3 hold = new Vector3(0, -0.5f, -0.85f);
+	protected static readonly Vector3 forward = new Vector3(0, -0.3f, -0.95f);
+	protected static readonly Vector3 back = new Vector3(0, -0.7f, -0.7f);
+	protected static readonly Vector3 left = new Vector3(-0.4f, -0.5f, -0.85f);
+	protected static readonly Vector3 right = new Vector3(0.4f, -0.5f, -0.85f);
 
 	protected static LevelCenter level
 	{
@@ -69,21 +74,40 @@ public abstract class LevelTest : GameTest
 		GameDataControl.gameData.settingData.helpDisplay = false;
 		Load(scene);
 		Input.acceleration = hold;
-		Scenes.Run(1.6f);
+		Host.Run(1.6f);
 		Touch();
-		Scenes.Run(3.1f);
+		Host.Run(3.1f);
 	}
 
 	protected static void Touch()
 	{
 		Input.SetTouches(new Touch(new Vector2(400, 240), Vector2.zero, TouchPhase.Began));
-		Scenes.Run(0.02f);
+		Host.Run(0.02f);
 		Input.SetTouches();
 	}
 
 	protected static void Click(string button)
 	{
-		GameObject.Find(button).SendMessage("OnClick");
+		UICamera.Click(GameObject.Find(button));
+	}
+
+	/// <summary>Tilts the phone and plays frames of dt until done holds, for at most 20 seconds; then holds it level.</summary>
+	protected static void Roll(Vector3 tilt, System.Func<bool> done, float dt = 0.02f)
+	{
+		Input.acceleration = tilt;
+		for (float t = 0; t < 20 && !done(); t += dt)
+		{
+			Host.Frame(dt);
+		}
+		Input.acceleration = hold;
+		Assert.True(done());
+	}
+
+	/// <summary>Puts the ball, at rest, where a part of the level is to be tried.</summary>
+	protected static void Place(float x, float z)
+	{
+		ball.transform.position = new Vector3(x, 0.5f, z);
+		ball.rigidbody.velocity = Vector3.zero;
 	}
 
 	protected static GameObject Find(string name)

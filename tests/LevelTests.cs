@@ -10,7 +10,7 @@ public class LevelStartTests : LevelTest
 		GameDataControl.gameData.settingData.helpDisplay = false;
 		Load();
 		Input.acceleration = new Vector3(0, -0.4f, -0.9f);
-		Scenes.Run(1.6f);
+		Host.Run(1.6f);
 		CameraFollow cam = Camera.main.GetComponent<CameraFollow>();
 		Assert.Equal("PanelPrepare", panel);
 		Assert.Equal("第 1 关", Text("LevelSet/Count/Label"));
@@ -21,14 +21,15 @@ public class LevelStartTests : LevelTest
 		Touch();
 		Assert.False(cam.preview);
 		Assert.Equal(new Vector3(0, 0.5f, 0), ball.transform.position);
+		Assert.Equal("Respawn", NGUITools.lastSound.name);
 		Assert.Same(ball.transform, cam.target);
 
-		Scenes.Run(1.5f);
+		Host.Run(1.5f);
 		Assert.Equal("CountDown_Ready", Find("CountDown").GetComponentInChildren<UISprite>().spriteName);
 		Assert.Equal(GameState.Start, level.gameState);
 		Assert.Equal(0, level.time);
 
-		Scenes.Run(1.6f);
+		Host.Run(1.6f);
 		Assert.Equal(GameState.InGame, level.gameState);
 		Assert.Equal(-0.4f, level.touchBaseValueZ);
 		Assert.Equal("PanelInGame", panel);
@@ -41,17 +42,17 @@ public class LevelStartTests : LevelTest
 	{
 		Load();
 		Input.acceleration = hold;
-		Scenes.Run(1.6f);
+		Host.Run(1.6f);
 		Touch();
-		Scenes.Run(3.2f);
+		Host.Run(3.2f);
 		Assert.Equal("PanelSelectControl", panel);
 		Assert.Equal(0, Time.timeScale);
 		float time = level.time;
-		Scenes.Run(1);
+		Host.Run(1);
 		Assert.Equal(time, level.time);
 
 		Click("ButtonExitSelectControl");
-		Scenes.Run(1);
+		Host.Run(1);
 		Assert.Equal("PanelInGame", panel);
 		Assert.True(level.time > time + 0.9f);
 	}
@@ -65,7 +66,7 @@ public class LevelStartTests : LevelTest
 		own.AddComponent<SphereCollider>();
 		own.AddComponent<Rigidbody>();
 		own.AddComponent<MarbleControl>();
-		Scenes.Run(1.6f);
+		Host.Run(1.6f);
 		Touch();
 		Assert.Same(own, level.player);
 		Assert.Same(own.transform, Camera.main.GetComponent<CameraFollow>().target);
@@ -84,16 +85,16 @@ public class BallControlTests : LevelTest
 		StartLevel();
 		MarbleControl marble = ball.GetComponent<MarbleControl>();
 		Input.acceleration = new Vector3(0.03f, -0.48f, -0.87f);
-		Scenes.Run(0.04f);
+		Host.Run(0.04f);
 		Assert.Equal(Vector3.zero, marble.dir);
 
 		Input.acceleration = new Vector3(0.2f, -0.3f, -0.93f);
-		Scenes.Run(0.04f);
+		Host.Run(0.04f);
 		Assert.Equal(new Vector3(0.3f, 0, 0.4f), marble.dir);
 		Assert.Equal(new Vector3(0.3f * 95, 0.4f * 95, 0), Find("Indicator").GetComponent<Indicator>().foreground.localPosition);
 
 		Input.acceleration = new Vector3(0.6f, 0.1f, -0.5f);
-		Scenes.Run(0.04f);
+		Host.Run(0.04f);
 		Assert.Equal(new Vector3(0.6f, 0, 0.6f), marble.dir);
 	}
 
@@ -101,23 +102,24 @@ public class BallControlTests : LevelTest
 	public void TheBallIsPushedOnlyInGameAndAlongTheCameraYaw()
 	{
 		GameDataControl.gameData.settingData.helpDisplay = false;
+		GameDataControl.gameData.settingData.slideCamera = false;
 		Load();
 		Input.acceleration = hold;
-		Scenes.Run(1.6f);
+		Host.Run(1.6f);
 		Touch();
-		Scenes.Run(0.5f);
+		Host.Run(0.5f);
 		Assert.Equal(GameState.Start, level.gameState);
 		Assert.Equal(-0.5f, ball.GetComponent<MarbleControl>().dir.z);
 		Assert.Equal(0, ball.rigidbody.velocity.z);
 
-		Scenes.Run(2.6f);
-		Input.acceleration = new Vector3(0, -0.3f, -0.95f);
-		Scenes.Run(0.5f);
+		Host.Run(2.6f);
+		Input.acceleration = forward;
+		Host.Run(0.5f);
 		Assert.True(ball.rigidbody.velocity.z > 2);
 		Assert.Equal(0, ball.rigidbody.velocity.x, 3);
 
-		level.OnPressTurnRight();
-		Scenes.Run(1.5f);
+		Click("ButtonTurnRight");
+		Host.Run(1.5f);
 		Assert.Equal(90, ball.GetComponent<MarbleControl>().angleY, 1);
 		Assert.True(ball.rigidbody.velocity.x > 2 * Mathf.Abs(ball.rigidbody.velocity.z));
 	}
@@ -132,22 +134,18 @@ public class BallControlTests : LevelTest
 		GameObject stick = Find("JoyStick_L");
 		Transform thumb = stick.transform.Find("Thumb");
 		MarbleControl marble = ball.GetComponent<MarbleControl>();
-		UICamera.currentCamera = Find("UI Root").transform.Find("Camera").GetComponent<Camera>();
-		UICamera.lastHit = new RaycastHit { point = stick.transform.position };
 
-		UICamera.currentTouch.pos = new Vector3(-250, -150, 0);
-		stick.SendMessage("OnPress", true);
-		Scenes.Run(0.04f);
+		UICamera.Press(stick, new Vector3(-250, -150, 0));
+		Host.Run(0.04f);
 		Assert.Equal(new Vector3(0.3f, 0, 0), marble.dir);
 
-		UICamera.currentTouch.pos = new Vector3(-300, 150, 0);
-		stick.SendMessage("OnDrag", Vector2.zero);
+		UICamera.Drag(new Vector3(-300, 150, 0));
 		Assert.Equal(new Vector3(0, 100, 0), thumb.localPosition);
-		Scenes.Run(0.04f);
+		Host.Run(0.04f);
 		Assert.Equal(new Vector3(0, 0, 0.6f), marble.dir);
 
-		stick.SendMessage("OnPress", false);
-		Scenes.Run(1);
+		UICamera.Release();
+		Host.Run(1);
 		Assert.Equal(Vector3.zero, thumb.localPosition);
 		Assert.Equal(Vector3.zero, marble.dir);
 	}
@@ -165,27 +163,37 @@ public class BallControlTests : LevelTest
 	}
 
 	[Fact]
-	public void ContactsSetTheDragOnPipesAndPlayHitAndRollSounds()
+	public void TheBrakeIsHeldOnItsButton()
+	{
+		StartLevel();
+		GameObject button = Find("ButtonBrake");
+		UICamera.Press(button, button.transform.position);
+		Host.Run(0.04f);
+		Assert.True(ball.GetComponent<MarbleControl>().brake);
+		UICamera.Release();
+		Host.Run(0.04f);
+		Assert.False(ball.GetComponent<MarbleControl>().brake);
+	}
+
+	[Fact]
+	public void TheFloorHitsRollsAndThePipeLowersTheDrag()
 	{
 		StartLevel();
 		MarbleControl marble = ball.GetComponent<MarbleControl>();
-		Collider pipe = new GameObject("Pipe").AddComponent<BoxCollider>();
-		pipe.sharedMaterial = new PhysicMaterial { name = "Pipe_LowFriction" };
-		ContactPoint floor = new ContactPoint(Vector3.zero, Vector3.up);
 		AudioSource roll = SoundCenter.Instance.GetComponent<AudioSource>();
-
-		ball.SendMessage("OnCollisionStay", new Collision(pipe, new Vector3(0, 0, 5), floor));
-		Assert.Equal(marble.dragFactorNormal * 0.2f, marble.dragFactor);
-		Assert.Equal(0.25f, roll.volume, 4);
-
-		ball.SendMessage("OnCollisionExit", new Collision(pipe, Vector3.zero, floor));
-		Assert.Equal(marble.dragFactorNormal, marble.dragFactor);
+		Assert.Equal("BallHit", NGUITools.lastSound.name);
 		Assert.Equal(0, roll.volume);
 
-		ball.SendMessage("OnCollisionEnter", new Collision(pipe, new Vector3(0, 0, 5), floor));
-		Assert.Equal("Respawn", NGUITools.lastSound.name);
-		ball.SendMessage("OnCollisionEnter", new Collision(pipe, new Vector3(0, -3, 1), floor));
-		Assert.Equal("BallHit", NGUITools.lastSound.name);
+		NGUITools.lastSound = null;
+		Roll(forward, () => ball.transform.position.z > 25);
+		Assert.Equal(marble.dragFactorNormal * 0.2f, marble.dragFactor);
+		Assert.True(roll.loop && roll.isPlaying && roll.volume > 0.2f);
+		Assert.Null(NGUITools.lastSound);
+
+		Roll(forward, () => ball.transform.position.z > 42);
+		Assert.Equal(marble.dragFactorNormal, marble.dragFactor);
+		Host.Run(3);
+		Assert.Equal(0, roll.volume);
 	}
 }
 
@@ -195,23 +203,25 @@ public class FollowCameraTests : LevelTest
 	[Fact]
 	public void BirdViewRestoresThePitchAndTurnsFollowReverse()
 	{
+		GameDataControl.gameData.settingData.slideCamera = false;
 		StartLevel();
 		Transform cam = Camera.main.transform;
-		Scenes.Run(1);
+		Host.Run(1);
 		Assert.Equal(45, cam.eulerAngles.x, 1);
-		level.OnPressBirdView();
-		Scenes.Run(1);
+		GameObject birdView = Find("BtnBirdView_R");
+		UICamera.Press(birdView, birdView.transform.position);
+		Host.Run(1);
 		Assert.Equal(70, cam.eulerAngles.x, 1);
-		level.OnReleaseBirdView();
-		Scenes.Run(1);
+		UICamera.Release();
+		Host.Run(1);
 		Assert.Equal(45, cam.eulerAngles.x, 1);
 
-		level.OnPressTurnRight();
-		Scenes.Run(1);
+		Click("ButtonTurnRight");
+		Host.Run(1);
 		Assert.Equal(90, cam.eulerAngles.y, 1);
 		GameDataControl.gameData.settingData.reverseCamera = true;
-		level.OnPressTurnLeft();
-		Scenes.Run(1);
+		Click("ButtonTurnLeft");
+		Host.Run(1);
 		Assert.Equal(180, cam.eulerAngles.y, 1);
 	}
 
@@ -224,22 +234,24 @@ public class FollowCameraTests : LevelTest
 		Transform cam = Camera.main.transform;
 
 		settings.slideCamera = false;
-		touchArea.SendMessage("OnDrag", new Vector2(100, -1000));
+		UICamera.Press(touchArea, Vector3.zero);
+		UICamera.Drag(new Vector3(100, -1000, 0));
 		Assert.Equal(45, settings.camRotY);
 
 		settings.slideCamera = true;
-		touchArea.SendMessage("OnDrag", new Vector2(100, -1000));
+		UICamera.Drag(new Vector3(200, -2000, 0));
 		Assert.Equal(70, settings.camRotY);
-		touchArea.SendMessage("OnDrag", new Vector2(0, 1000));
+		UICamera.Drag(new Vector3(200, -1000, 0));
 		Assert.Equal(30, settings.camRotY);
 		settings.camRotSpeedSliderVal = 1;
-		touchArea.SendMessage("OnDrag", new Vector2(100, 0));
-		Scenes.Run(1);
+		UICamera.Drag(new Vector3(300, -1000, 0));
+		UICamera.Release();
+		Host.Run(1);
 		Assert.Equal(16 + 28.8f, cam.eulerAngles.y, 1);
 		Assert.Equal(30, cam.eulerAngles.x, 1);
 
-		Find("_LevelCenter").SendMessage("OnPressCamera");
-		Scenes.Run(1);
+		Click("ButtonCamera");
+		Host.Run(1);
 		Assert.Equal(0, cam.forward.x, 3);
 	}
 }
@@ -248,58 +260,36 @@ public class FollowCameraTests : LevelTest
 public class DamageTests : LevelTest
 {
 	[Fact]
-	public void DamageCostsOneLifeOnceAndRespawnsAtTheLastCheckpointWithModulesReset()
+	public void AFallOffTheEdgeCostsALifeAndRespawnsAtTheLastCheckpoint()
 	{
 		StartLevel();
-		GameObject crate = Find("Crate");
-		GameObject oneWay = Find("PlatformMoveOneWay");
-		GameObject unstable = Find("PlatformUnstable");
-		Host.Trigger(Find("Checkpoint"), ball);
+		Roll(forward, () => ball.transform.position.z > 62);
 		Assert.True(Find("Checkpoint").transform.Find("FX_Active").gameObject.activeSelf);
 		Assert.False(Find("Spawn Point").transform.Find("FX_Active").gameObject.activeSelf);
-		crate.transform.position = new Vector3(85, 3, 5);
-		unstable.transform.position = new Vector3(40, -5, 20);
-		oneWay.SendMessage("OnCollisionEnter", new Collision(ball.collider, Vector3.zero));
-		Scenes.Run(2);
-		Assert.True(oneWay.transform.position.z > 1);
 
-		Host.Trigger(Find("KillZone"), ball);
-		Host.Trigger(Find("Spikes"), ball);
+		Roll(left, () => ball == null);
 		Assert.Equal(1, level.life);
-		Scenes.Run(0.1f);
-		Assert.True(ball == null);
-
-		Scenes.Run(2.1f);
+		Assert.Equal("Die", NGUITools.lastSound.name);
+		Host.Run(2.1f);
 		Assert.Equal(new Vector3(0, 0.5f, 60), ball.transform.position);
 		Assert.Equal("x1", Text("Life"));
-		Assert.Equal(new Vector3(80, 0, 0), crate.transform.position);
-		Assert.Equal(new Vector3(40, 0, 0), oneWay.transform.position);
-		Assert.Equal(new Vector3(40, 0, 20), unstable.transform.position);
-		Assert.True(unstable.rigidbody.isKinematic);
-		Assert.False(oneWay.GetComponent<PlatformMoveOneWay>().run);
 	}
 
 	[Fact]
 	public void AtNoLivesLeftAVideoForOneMoreLifeIsOfferedOncePerRun()
 	{
 		StartLevel();
-		for (int i = 0; i < 3; i++)
-		{
-			Host.Trigger(Find("KillZone"), ball);
-			Scenes.Run(2.2f);
-		}
-		Assert.Equal("PanelConfirm", panel);
+		Roll(back, () => panel == "PanelConfirm");
+		Assert.Equal(-1, level.life);
 		Assert.Equal("生命用完了！看一段视频再得一条命？", Text("LabelConfirm"));
 
 		Click("ButtonConfirmYes");
 		Assert.Equal(0, level.life);
 		Assert.Equal("PanelInGame", panel);
-		Scenes.Run(0.1f);
+		Host.Run(0.1f);
 		Assert.NotNull(ball);
 
-		Host.Trigger(Find("KillZone"), ball);
-		Scenes.Run(2.2f);
-		Assert.Equal("PanelGameOverLose", panel);
+		Roll(back, () => panel == "PanelGameOverLose");
 		Assert.Equal(GameState.Over, level.gameState);
 	}
 }
@@ -311,16 +301,19 @@ public class FinishTests : LevelTest
 	public void CrystalsCountUpToTenInYellowAndLeaveTheirEffect()
 	{
 		StartLevel();
-		Host.Trigger(Find("Crystal0"), ball);
+		Roll(forward, () => Find("Crystal0") == null);
 		Assert.Equal("[FFFF00]1[-]/10", Text("CoinInGame"));
-		Scenes.Run(0.02f);
-		Assert.Null(Find("Crystal0"));
 		Assert.Equal(new Vector3(0, 0.5f, 10), Find("FX_GetCrystal(Clone)").transform.position);
-		for (int i = 1; i < 10; i++)
-		{
-			Host.Trigger(Find("Crystal" + i), ball);
-		}
+		Roll(forward, () => Find("Crystal9") == null);
 		Assert.Equal("10/10", Text("CoinInGame"));
+	}
+
+	// The ball is put where it touches the goal at the next step, so the clock stops at the time given.
+	static void FinishAt(float seconds)
+	{
+		level.time = seconds;
+		Place(0, 109.5f);
+		Host.Run(12);
 	}
 
 	[Theory]
@@ -331,13 +324,8 @@ public class FinishTests : LevelTest
 	public void TheGoalScoresStarsAndBonusByTimeSavesTheRecordAndUnlocksTheNextLevel(float seconds, int stars, int bonus)
 	{
 		StartLevel();
-		for (int i = 0; i < 3; i++)
-		{
-			Host.Trigger(Find("Crystal" + i), ball);
-		}
-		level.time = seconds;
-		Host.Trigger(Find("Goal"), ball);
-		Scenes.Run(12);
+		Roll(forward, () => Find("Crystal2") == null);
+		FinishAt(seconds);
 		LevelDataSave save = GameDataControl.gameData.levelDataSaveArray[0];
 		Assert.Equal("PanelGameOverWin", panel);
 		Assert.Equal("第 1 关  初次滚动", Text("LevelSetWin/Count/Label"));
@@ -359,9 +347,7 @@ public class FinishTests : LevelTest
 		save.rank = 3;
 		save.bestTime = 100;
 		StartLevel();
-		level.time = 150;
-		Host.Trigger(Find("Goal"), ball);
-		Scenes.Run(12);
+		FinishAt(150);
 		Assert.Equal(2, Lit(Find("StarControlGameOver").transform));
 		Assert.Equal(3, save.rank);
 		Assert.Equal(100, save.bestTime);
@@ -373,46 +359,41 @@ public class FinishTests : LevelTest
 	public void CoinsDoubleByVideoSharingGivesFiveAndTheNextLevelLoads()
 	{
 		StartLevel();
-		Host.Trigger(Find("Crystal0"), ball);
-		level.time = 100;
-		Host.Trigger(Find("Goal"), ball);
-		Scenes.Run(12);
-		Assert.Equal(31, GameDataControl.gameData.userData.coin);
+		Roll(forward, () => level.gameState == GameState.Over);
+		Host.Run(12);
+		Assert.Equal(40, GameDataControl.gameData.userData.coin);
 
 		Click("ButtonDoubleCoin");
-		Assert.Equal(62, GameDataControl.gameData.userData.coin);
+		Assert.Equal(80, GameDataControl.gameData.userData.coin);
 		Assert.Equal("PanelGameOverWin", panel);
 		Assert.Null(Find("ButtonDoubleCoin"));
 
 		Click("ButtonShareResult");
-		Scenes.Run(2);
-		Assert.Equal(67, GameDataControl.gameData.userData.coin);
+		Host.Run(2);
+		Assert.Equal(85, GameDataControl.gameData.userData.coin);
 		Assert.Single(JavaSide.MyShare.sharedFiles);
 		Assert.True(GameDataControl.gameData.userData.shared);
 		Assert.Equal(Color.white, Find("ButtonNextLevel").transform.Find("Background").GetComponent<UISprite>().color);
 
 		Click("ButtonNextLevel");
-		Scenes.Run(0.1f);
+		Host.Run(0.1f);
 		Assert.Equal("PanelLoading", panel);
-		Scenes.Run(7);
+		Host.Run(7);
 		Assert.Equal("Level1", Application.loadedLevelName);
 	}
 
 	[Fact]
 	public void TheLastLevelHasNoNextLevel()
 	{
-		Host.RegisterScene("Level11", Scenes.BuildLevel);
 		StartLevel("Level11");
-		level.time = 100;
-		Host.Trigger(Find("Goal"), ball);
-		Scenes.Run(12);
+		FinishAt(100);
 		Click("ButtonShareResultNo");
 		Assert.Equal(Color.gray, Find("ButtonNextLevel").transform.Find("Background").GetComponent<UISprite>().color);
 
 		Click("ButtonNextLevel");
 		Assert.Equal("PanelMessage", panel);
 		Assert.Equal("更多关卡即将推出！", Text("PanelMessageLabel"));
-		Scenes.Run(3.1f);
+		Host.Run(3.1f);
 		Assert.Equal("PanelGameOverWin", panel);
 		Assert.Equal("Level11", Application.loadedLevelName);
 	}
@@ -430,11 +411,11 @@ public class PauseMenuTests : LevelTest
 		Assert.Equal(GameState.Pause, level.gameState);
 		Assert.Equal(0, Time.timeScale);
 		float time = level.time;
-		Scenes.Run(1);
+		Host.Run(1);
 		Assert.Equal(time, level.time);
 		Click("ButtonContinue");
 		Assert.Equal(1, Time.timeScale);
-		Scenes.Run(1);
+		Host.Run(1);
 		Assert.True(level.time > time + 0.9f);
 
 		Click("ButtonPause");
@@ -446,7 +427,7 @@ public class PauseMenuTests : LevelTest
 		Click("ButtonSelect");
 		Assert.Equal("离开本关，返回选关？", Text("LabelConfirm"));
 		Click("ButtonConfirmYes");
-		Scenes.Run(0.02f);
+		Host.Run(0.02f);
 		Assert.Equal("Select", Application.loadedLevelName);
 	}
 
@@ -520,46 +501,84 @@ public class PauseMenuTests : LevelTest
 public class LevelPartTests : LevelTest
 {
 	[Fact]
-	public void OneWayPlatformRidesOnceFromItsStartCarryingTheBall()
+	public void OneWayPlatformCarriesTheBallOnceFromItsStartAndGoesBackAfterADeath()
 	{
 		StartLevel();
 		GameObject platform = Find("PlatformMoveOneWay");
-		Collision touch = new Collision(ball.collider, Vector3.zero);
-		platform.SendMessage("OnCollisionEnter", touch);
-		platform.SendMessage("OnCollisionStay", touch);
-		Assert.Same(platform.transform, ball.transform.parent);
-		Scenes.Run(5.2f);
-		Assert.True(Vector3.Distance(new Vector3(40, 0, 10), platform.transform.position) < 0.01f);
-		Assert.False(platform.GetComponent<PlatformMoveOneWay>().run);
+		PlatformMoveOneWay oneWay = platform.GetComponent<PlatformMoveOneWay>();
+		Roll(right, () => ball.transform.parent == platform.transform);
+		Assert.True(oneWay.run);
+		Host.Run(5.2f);
+		Assert.True(Vector3.Distance(new Vector3(38, -0.25f, 10), platform.transform.position) < 0.01f);
+		Assert.Equal(10, ball.transform.position.z, 0);
+		Assert.False(oneWay.run);
 
-		platform.SendMessage("OnCollisionEnter", touch);
-		Assert.False(platform.GetComponent<PlatformMoveOneWay>().run);
-		platform.SendMessage("OnCollisionExit", touch);
-		Assert.Null(ball.transform.parent);
+		Roll(left, () => ball.transform.parent == null);
+		Roll(right, () => ball.transform.parent == platform.transform);
+		Assert.False(oneWay.run);
+
+		Roll(right, () => ball == null);
+		Host.Run(2.1f);
+		Assert.Equal(new Vector3(38, -0.25f, 0), platform.transform.position);
+		Assert.False(oneWay.run);
 	}
 
 	[Fact]
-	public void UnstablePlatformFallsASecondAfterTheBallLands()
+	public void UnstablePlatformFallsWithTheBallASecondAfterItLandsAndIsPutBack()
 	{
 		StartLevel();
 		GameObject platform = Find("PlatformUnstable");
-		platform.SendMessage("OnCollisionEnter", new Collision(ball.collider, Vector3.zero));
-		Scenes.Run(0.9f);
+		Place(30, 20);
+		Roll(right, () => ball.transform.position.x > 37);
+		Host.Run(0.6f);
 		Assert.True(platform.rigidbody.isKinematic);
-		Scenes.Run(0.5f);
+		Host.Run(0.6f);
 		Assert.False(platform.rigidbody.isKinematic);
-		Assert.True(platform.transform.position.y < 0);
+		Roll(hold, () => ball == null);
+		Assert.True(platform.transform.position.y < -10);
+
+		Host.Run(2.1f);
+		Assert.Equal(new Vector3(38, -0.25f, 20), platform.transform.position);
+		Assert.True(platform.rigidbody.isKinematic);
+	}
+
+	[Theory]
+	[InlineData("PlatformMove")]
+	[InlineData("PlatformRotate")]
+	public void MovingPlatformsCarryTheBall(string name)
+	{
+		StartLevel();
+		Transform platform = Find(name).transform;
+		Place(30, platform.position.z);
+		Roll(right, () => ball.transform.parent == platform);
+		Host.Run(0.5f);
+		Vector3 local = ball.transform.localPosition, world = ball.transform.position;
+		Host.Run(1);
+		Assert.Same(platform, ball.transform.parent);
+		Assert.True(Vector3.Distance(local, ball.transform.localPosition) < 0.2f);
+		Assert.True(Vector3.Distance(world, ball.transform.position) > 0.5f);
+	}
+
+	[Fact]
+	public void RollerPushesTheBallAlongItsForward()
+	{
+		StartLevel();
+		Place(30, 78);
+		Roll(right, () => ball.transform.position.x > 37);
+		Host.Run(1);
+		Assert.True(ball.rigidbody.velocity.z > 1);
+		Assert.Equal(0, ball.rigidbody.velocity.x, 1);
 	}
 
 	[Fact]
 	public void MagnetPullsTheBallOnlyInsideItsRadius()
 	{
 		StartLevel();
-		ball.transform.position = new Vector3(60, 0.5f, 12);
-		Scenes.Run(0.1f);
+		Place(-20, 112);
+		Host.Run(0.1f);
 		Assert.Equal(0, ball.rigidbody.velocity.z, 3);
-		ball.transform.position = new Vector3(60, 0.5f, 5);
-		Scenes.Run(0.1f);
+		Place(-20, 105);
+		Host.Run(0.1f);
 		Assert.True(ball.rigidbody.velocity.z < -1);
 	}
 
@@ -568,14 +587,14 @@ public class LevelPartTests : LevelTest
 	{
 		StartLevel();
 		Teleporter partner = Find("TeleporterB").GetComponent<Teleporter>();
-		Host.Trigger(Find("TeleporterA"), ball);
-		Assert.Equal(new Vector3(60, 1, 40), ball.transform.position);
+		Place(20, 37);
+		Roll(forward, () => ball.transform.position.z > 60);
+		Assert.Equal(new Vector3(20, 1, 80), ball.transform.position);
 		Assert.False(partner.available);
-		Host.Trigger(partner.gameObject, ball);
-		Assert.Equal(new Vector3(60, 1, 40), ball.transform.position);
-		Scenes.Run(1.9f);
+		Host.Run(1.8f);
+		Assert.True(ball.transform.position.z > 75);
 		Assert.False(partner.available);
-		Scenes.Run(0.2f);
+		Host.Run(0.3f);
 		Assert.True(partner.available);
 	}
 
@@ -585,47 +604,50 @@ public class LevelPartTests : LevelTest
 		StartLevel();
 		GameObject lightSwitch = Find("LightSwitch");
 		Material lamp = lightSwitch.transform.Find("Light").renderer.material;
-		Host.Trigger(lightSwitch, ball);
-		lightSwitch.SendMessage("OnTriggerStay", ball.collider);
+		Place(-20, 57);
+		Roll(forward, () => ball.transform.position.z > 61.5f);
 		Assert.NotNull(Find("Directional light"));
 		Assert.Null(Find("Spot light"));
-		Scenes.Run(2.9f);
+		Host.Run(2.9f);
 		Assert.Equal(3, lamp.GetFloat("_Intensity"));
 
 		bool blinked = false;
 		for (int i = 0; i < 50; i++)
 		{
-			Scenes.Run(0.02f);
+			Host.Run(0.02f);
 			blinked |= lamp.GetFloat("_Intensity") == 0;
 		}
 		Assert.True(blinked);
-		Scenes.Run(1.2f);
+		Host.Run(1.2f);
 		Assert.Equal(0, lamp.GetFloat("_Intensity"));
 		Assert.Null(Find("Directional light"));
 		Assert.True(Vector3.Distance(ball.transform.position + new Vector3(0, 2, 0), Find("Spot light").transform.position) < 0.01f);
 	}
 
 	[Fact]
-	public void LaserStopsAtWhatItHitsAndHurtsThePlayer()
+	public void LaserStopsAtWhatItHitsAndCostsOneLifeWithinTheCooldown()
 	{
 		StartLevel();
 		Laser laser = Find("Laser").GetComponent<Laser>();
-		Assert.Equal(new Vector3(-30, 1, 39.5f), laser.fxLaserHit.transform.position);
+		Assert.Equal(new Vector3(-30, 0.5f, 39.5f), laser.fxLaserHit.transform.position);
 		Assert.Equal(new Vector3(0, 0, 39.5f), Find("Beam").GetComponent<LineRenderer>().positions[1]);
 		Assert.Equal(39.5f / 100, laser.fxLaser.startLifetime, 4);
 
-		ball.transform.position = new Vector3(-30, 1, 20);
-		Scenes.Run(0.02f);
+		// A slow frame holds three physics steps, so the beam hits the ball three times before it goes.
+		Place(-27, 20);
+		Roll(left, () => ball == null, 0.06f);
 		Assert.Equal(1, level.life);
 	}
 
 	[Fact]
-	public void EffectsDestroyThemselvesWhenTheirParticlesDie()
+	public void EffectsDestroyThemselvesWhenTheirParticlesDieAndTheSeesawTilts()
 	{
 		Load();
-		Scenes.Run(1.9f);
+		Host.Run(0.2f);
+		Assert.True(Find("Seesaw").transform.up.z < -0.1f);
+		Host.Run(1.7f);
 		Assert.NotNull(Find("FX_Sparks"));
-		Scenes.Run(0.2f);
+		Host.Run(0.2f);
 		Assert.Null(Find("FX_Sparks"));
 	}
 }

@@ -15,7 +15,7 @@ public abstract class SelectTest : LevelTest
 	protected static void LoadSelect()
 	{
 		Load("Select");
-		Scenes.Run(0.1f);
+		Host.Run(0.1f);
 	}
 
 	protected static Transform LevelButton(int place)
@@ -25,7 +25,7 @@ public abstract class SelectTest : LevelTest
 
 	protected static void Press(Transform button)
 	{
-		button.SendMessage("OnClick", null);
+		UICamera.Click(button.gameObject);
 	}
 }
 
@@ -54,11 +54,11 @@ public class LevelPageTests : SelectTest
 		Assert.Equal("Backdrop_0", Find("_Backdrop").renderer.sharedMaterial.mainTexture.name);
 
 		Click("ButtonNextLevelPage");
-		Scenes.Run(0.02f);
+		Host.Run(0.02f);
 		Assert.Equal("7", LevelButton(0).Find("Index").GetComponent<UILabel>().text);
 		Assert.Equal("Backdrop_1", Find("_Backdrop").renderer.sharedMaterial.mainTexture.name);
 		Click("ButtonNextLevelPage");
-		Scenes.Run(0.02f);
+		Host.Run(0.02f);
 		Assert.NotNull(Find("MoreLevels"));
 		Assert.Null(Find("ButtonNextLevelPage"));
 		Assert.Equal(0, Find("LevelButtonPlace").transform.Find("0").childCount);
@@ -79,11 +79,11 @@ public class LevelPageTests : SelectTest
 		Press(LevelButton(2));
 		Assert.Equal("PanelMessage", panel);
 		Assert.Equal("通过上一关即可开启本关。", Text("PanelMessageLabel"));
-		Scenes.Run(3.1f);
+		Host.Run(3.1f);
 		Assert.Equal("PanelSelectLevel", panel);
 
 		Click("ButtonNextLevelPage");
-		Scenes.Run(0.02f);
+		Host.Run(0.02f);
 		Press(LevelButton(4));
 		Assert.Equal("完成第 10 关即可开启第 11 关。", Text("PanelMessageLabel"));
 	}
@@ -98,7 +98,7 @@ public class BallChoiceTests : SelectTest
 		GameDataControl.gameData.userData.coin = 1600;
 		LoadSelect();
 		Press(LevelButton(0));
-		Scenes.Run(0.02f);
+		Host.Run(0.02f);
 		Assert.Equal("PanelSelectBall", panel);
 		Assert.NotNull(Find("BallBase").transform.Find("Glass_Ball(Clone)"));
 		Assert.Equal(2, Lit(Find("ParaSpeed").transform));
@@ -119,7 +119,7 @@ public class BallChoiceTests : SelectTest
 		Assert.Equal(100, coin);
 		Assert.Equal(4, GameDataControl.gameData.ballDataSaveArray[1].life);
 		Assert.Equal("x4", Text("MaxLife"));
-		Scenes.Run(1);
+		Host.Run(1);
 		Assert.Equal("100", Text("CoinSetLabel"));
 
 		Click("ButtonNextBall");
@@ -152,17 +152,17 @@ public class BallChoiceTests : SelectTest
 		LoadSelect();
 		Press(LevelButton(0));
 		Click("ButtonStart");
-		Scenes.Run(1);
+		Host.Run(1);
 		Assert.Equal("PanelLoading", panel);
 		Assert.Equal("Select", Application.loadedLevelName);
-		Scenes.Run(6);
+		Host.Run(6);
 		Assert.Equal("Level0", Application.loadedLevelName);
 
 		GameDataControl.gameData.settingData.loadingDisplay = false;
 		LoadSelect();
 		Press(LevelButton(0));
 		Click("ButtonStart");
-		Scenes.Run(0.02f);
+		Host.Run(0.02f);
 		Assert.Equal("Level0", Application.loadedLevelName);
 	}
 
@@ -175,7 +175,7 @@ public class BallChoiceTests : SelectTest
 		Click("ButtonUnlockAllLevels");
 		Assert.Equal(100, coin);
 		Assert.True(GameDataControl.CheckAllLevelUnlocked());
-		Scenes.Run(1);
+		Host.Run(1);
 		Assert.Null(Find("ButtonUnlockAllLevels"));
 		Assert.False(LevelButton(5).Find("Lock").GetComponent<UISprite>().enabled);
 		Assert.Equal("100", Text("CoinSetLabel"));
@@ -201,12 +201,12 @@ public class PrizeWheelTests : SelectTest
 			Assert.Null(Find("ButtonStartPrizeWheel"));
 			for (int i = 0; i < 3000 && wheel.running; i++)
 			{
-				Scenes.Run(0.02f);
+				Host.Run(0.02f);
 			}
 			Assert.InRange(wheel.pointer.eulerAngles.z, 45 * picked, 45 * picked + 45);
-			Scenes.Run(1.1f);
+			Host.Run(1.1f);
 			Assert.Equal(before + int.Parse(wheel.prizeWheelCells[picked].reward), coin);
-			Scenes.Run(3.1f);
+			Host.Run(3.1f);
 			Assert.Equal("PanelPrizeWheel", panel);
 		}
 		Assert.Null(Find("ButtonStartPrizeWheel"));
@@ -214,7 +214,7 @@ public class PrizeWheelTests : SelectTest
 		Assert.StartsWith("下次转盘还需 23:59:", Text("TimeLeft_Set/Label"));
 
 		GameDataControl.gameData.userData.lastSignTime = System.DateTime.Now.AddHours(-24);
-		Scenes.Run(0.1f);
+		Host.Run(0.1f);
 		Assert.Equal("今日剩余次数: 3", Text("RemainingTimes"));
 	}
 
@@ -258,7 +258,7 @@ public class ShopTests : SelectTest
 		Click("ButtonBuyMedium");
 		Assert.Equal(5000, coin);
 		Assert.Equal("购买成功，水晶已到账！", Text("PanelMessageLabel"));
-		Scenes.Run(3.1f);
+		Host.Run(3.1f);
 		Assert.Equal("PanelShop", panel);
 		Click("ButtonUnlockAllItems");
 		Assert.True(GameDataControl.CheckAllLevelUnlocked());
@@ -274,7 +274,7 @@ public class ShopTests : SelectTest
 		Click("ButtonRestore");
 		Assert.Equal("购买没有成功。", Text("PanelMessageLabel"));
 		Assert.False(GameDataControl.CheckAllLevelUnlocked());
-		Scenes.Run(3.1f);
+		Host.Run(3.1f);
 		Assert.Equal("PanelShop", panel);
 		AppStore.RecordPurchase(true);
 		Click("ButtonRestore");
@@ -299,6 +299,13 @@ public class ShopTests : SelectTest
 // Jobs 13 and 14: reminders, extra coins.
 public class ReminderTests : SelectTest
 {
+	static void BackFromTheBalls()
+	{
+		Press(LevelButton(0));
+		Host.Run(0.02f);
+		Click("ButtonSelectLevel");
+	}
+
 	[Fact]
 	public void ReviewShopAndShareRemindersComeAfterTheirTimesOnceUntilDone()
 	{
@@ -308,15 +315,15 @@ public class ReminderTests : SelectTest
 		user.countTimeToShare = 479;
 		LoadSelect();
 		Assert.Equal("PanelSelectLevel", panel);
-		Scenes.Run(1.1f);
+		Host.Run(1.1f);
 
-		Find("_SelectCenter").SendMessage("OnPressSelectLevel");
+		BackFromTheBalls();
 		Assert.Equal("喜欢这个游戏吗？给我们评个分吧？", Text("LabelConfirm"));
 		Click("ButtonConfirmYes");
 		Assert.True(user.reviewed);
 		Assert.Equal(new[] { SystemData.thisStorePageCH }, Host.openedUrls);
 
-		Find("_SelectCenter").SendMessage("OnPressSelectLevel");
+		BackFromTheBalls();
 		Assert.Equal("商店里有水晶包，去看看？", Text("LabelConfirm"));
 		Click("ButtonConfirmYes");
 		Assert.Equal("PanelShop", panel);
@@ -324,13 +331,13 @@ public class ReminderTests : SelectTest
 		Click("ButtonExitShop");
 		Assert.Equal("把游戏分享给朋友？", Text("LabelConfirm"));
 		Click("ButtonConfirmYes");
-		Scenes.Run(0.02f);
+		Host.Run(0.02f);
 		Assert.True(user.shared);
 		Assert.Single(JavaSide.MyShare.sharedFiles);
 
-		Scenes.Run(1);
+		Host.Run(1);
 		Assert.Equal(0, user.countTimeToReview);
-		Find("_SelectCenter").SendMessage("OnPressSelectLevel");
+		BackFromTheBalls();
 		Assert.Equal("PanelSelectLevel", panel);
 	}
 
@@ -343,7 +350,7 @@ public class ReminderTests : SelectTest
 		Assert.Null(Find("ButtonExtraCoin"));
 
 		Vungle.SetNoFill(false);
-		Scenes.Run(5);
+		Host.Run(5);
 		Click("ButtonExtraCoin");
 		Assert.Equal(20, coin);
 		Assert.Equal("恭喜您获得20个水晶！", Text("PanelMessageLabel"));

@@ -18,7 +18,7 @@ public class AdTests : SelectTest
 
 		MobileAds.SetNoFill(false);
 		Click("ButtonMainMenu");
-		Scenes.Run(0.1f);
+		Host.Run(0.1f);
 		Assert.Equal("Start", Application.loadedLevelName);
 		Assert.Same(first, ADCenter.Instance);
 		Assert.Single(Object.FindObjectsOfType<ADCenter>());
@@ -33,15 +33,15 @@ public class AdTests : SelectTest
 		SystemData.googlePlay = googlePlay;
 		GameDataControl.gameData.settingData.helpDisplay = false;
 		Load("Start");
-		Scenes.Run(0.1f);
+		Host.Run(0.1f);
 		Application.LoadLevel("Level0");
-		Scenes.Run(0.1f);
+		Host.Run(0.1f);
 		Assert.Equal(googlePlay, BannerView.shown);
 		Assert.Equal(!googlePlay, MyGDTAD.bannerShown);
 
-		Scenes.Run(1.5f);
+		Host.Run(1.5f);
 		Touch();
-		Scenes.Run(3.1f);
+		Host.Run(3.1f);
 		Assert.False(BannerView.shown);
 		Assert.False(MyGDTAD.bannerShown);
 	}
@@ -76,7 +76,7 @@ public class AdTests : SelectTest
 		for (int i = 0; i < 200; i++)
 		{
 			Vungle.loadAd(vungleInterstitial);
-			Scenes.Run(0.02f);
+			Host.Run(0.02f);
 			ADCenter.Instance.ShowInters();
 		}
 		Assert.Equal(200, MyGDTAD.interstitialRequests + Vungle.played.Count);
@@ -84,7 +84,7 @@ public class AdTests : SelectTest
 
 		Vungle.SetNoFill(true);
 		Vungle.loadAd(vungleInterstitial);
-		Scenes.Run(0.02f);
+		Host.Run(0.02f);
 		int played = Vungle.played.Count;
 		for (int i = 0; i < 20; i++)
 		{
@@ -114,7 +114,7 @@ public class AdTests : SelectTest
 		Assert.Equal(0, volumeDuringAd);
 		Assert.Single(Vungle.played);
 
-		Scenes.Run(3.1f);
+		Host.Run(3.1f);
 		MobileAds.CloseEarly();
 		GameDataControl.gameData.settingData.mute = true;
 		AudioListener.volume = 0.5f;
@@ -145,11 +145,11 @@ public class AdTests : SelectTest
 	static void LoadStart()
 	{
 		Load("Start");
-		Scenes.Run(0.1f);
+		Host.Run(0.1f);
 	}
 }
 
-// Jobs 24 to 26: music and sound, ISN_Singleton; notifications are in RulesTests and DamageTests.
+// Jobs 24 to 26: music, ISN_Singleton; the sounds are in the level tests, notifications in RulesTests and LevelPartTests.
 public class SoundTests : SelectTest
 {
 	[Fact]
@@ -159,37 +159,16 @@ public class SoundTests : SelectTest
 		AudioSource music = MusicCenter.Instance.GetComponent<AudioSource>();
 		Assert.Equal("Intro", music.clip.name);
 		Application.LoadLevel("Level0");
-		Scenes.Run(0.1f);
+		Host.Run(0.1f);
 		Assert.Equal("Level1", music.clip.name);
 		Assert.Equal(2, music.playCount);
 		Application.LoadLevel("Level0");
-		Scenes.Run(0.1f);
+		Host.Run(0.1f);
 		Assert.Equal(2, music.playCount);
 		Application.LoadLevel("Level1");
-		Scenes.Run(0.1f);
+		Host.Run(0.1f);
 		Assert.Equal("Level2", music.clip.name);
 		Assert.True(music.isPlaying);
-	}
-
-	[Fact]
-	public void EffectsPlayTheirClipsAndTheRollSoundLoopsAtTheBallsVolume()
-	{
-		LoadSelect();
-		SoundCenter sound = SoundCenter.Instance;
-		sound.PlayDie();
-		Assert.Same(sound.dieClip, NGUITools.lastSound);
-		sound.PlayRespawn();
-		Assert.Same(sound.respawnClip, NGUITools.lastSound);
-		sound.PlayBallHit();
-		Assert.Same(sound.ballHitClip, NGUITools.lastSound);
-		sound.PlayGetCoin();
-		Assert.Same(sound.getCoinClip, NGUITools.lastSound);
-
-		sound.UpdateBallRollVolume(0.4f);
-		AudioSource roll = sound.GetComponent<AudioSource>();
-		Assert.Same(sound.ballRollClip, roll.clip);
-		Assert.True(roll.loop && roll.isPlaying);
-		Assert.Equal(0.4f, roll.volume);
 	}
 
 	class Jukebox : ISN_Singleton<Jukebox>

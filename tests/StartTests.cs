@@ -15,7 +15,7 @@ public abstract class StartTest : LevelTest
 	protected static void LoadStart()
 	{
 		Load("Start");
-		Scenes.Run(0.1f);
+		Host.Run(0.1f);
 	}
 
 	protected static AnimationOrTween.Direction Tween(string panelName)
@@ -26,7 +26,7 @@ public abstract class StartTest : LevelTest
 	protected static void PressEscape()
 	{
 		Input.SetKey(KeyCode.Escape, true);
-		Scenes.Run(0.02f);
+		Host.Run(0.02f);
 		Input.SetKey(KeyCode.Escape, false);
 	}
 }
@@ -83,14 +83,14 @@ public class PanelTests : StartTest
 		ui.ShowPanelMessage(new PanelMessagePara("BuyFail", null, 2, null));
 		ui.ShowPanelMessage(new PanelMessagePara(null, "dropped", 2, "PanelProfile"));
 		Assert.Equal("购买没有成功。", Text("PanelMessageLabel"));
-		Scenes.Run(1.9f);
+		Host.Run(1.9f);
 		Assert.Equal("PanelMessage", panel);
-		Scenes.Run(0.2f);
+		Host.Run(0.2f);
 		Assert.Equal("PanelStart", panel);
 
 		ui.ShowPanelMessage(new PanelMessagePara(null, "next", 1, "PanelProfile"));
 		Assert.Equal("next", Text("PanelMessageLabel"));
-		Scenes.Run(1.1f);
+		Host.Run(1.1f);
 		Assert.Equal("PanelProfile", panel);
 	}
 }
@@ -121,7 +121,7 @@ public class LoadingAndLeaderboardTests : StartTest
 				label = Text("LoadingText");
 				steps.Add(label + " " + bar.sliderValue.ToString("F2"));
 			}
-			Scenes.Run(0.02f);
+			Host.Run(0.02f);
 		}
 		Assert.Equal(new[] { "加载中... 0.00", "正在搭建关卡... 0.50", "马上就好... 0.80" }, steps);
 		Assert.Equal(1, bar.sliderValue, 3);
@@ -129,7 +129,7 @@ public class LoadingAndLeaderboardTests : StartTest
 		GameDataControl.gameData.settingData.loadingDisplay = false;
 		LoadStart();
 		ui.StartCoroutine(ui.LoadScene("Select"));
-		Scenes.Run(0.02f);
+		Host.Run(0.02f);
 		Assert.Equal("Select", Application.loadedLevelName);
 	}
 
@@ -140,7 +140,7 @@ public class LoadingAndLeaderboardTests : StartTest
 		GameDataControl.gameData.levelDataSaveArray[0].bestTime = 30.5f;
 		LoadStart();
 		Click("ButtonLeaderboard");
-		Scenes.Run(0.02f);
+		Host.Run(0.02f);
 		Assert.Equal("PanelLeaderboardFake", panel);
 		Transform rows = Find("LeaderboardContentMount").transform;
 		Assert.Equal(14, rows.childCount);
@@ -157,7 +157,7 @@ public class LoadingAndLeaderboardTests : StartTest
 		Assert.Null(Find("ButtonPreviousLeaderboard"));
 
 		Click("ButtonNextLeaderboard");
-		Scenes.Run(0.02f);
+		Host.Run(0.02f);
 		Assert.Equal("第 2 关  平缓斜坡", Text("LeaderboardIndex"));
 		Assert.Equal(Text("TotalPlayer_Num"), Row(rows, 11, "0_Ranking"));
 		Assert.Equal("暂无排名", Row(rows, 12, "0_Ranking"));
@@ -232,15 +232,15 @@ public class ProfileLinksAndExitTests : StartTest
 	public void EscapeShowsThePromptForTwoSecondsAndASecondEscapeInsideQuits()
 	{
 		LoadStart();
-		Scenes.Run(2.1f);
+		Host.Run(2.1f);
 		PressEscape();
 		Assert.NotNull(Find("ExitPrompt"));
-		Scenes.Run(2.1f);
+		Host.Run(2.1f);
 		Assert.Null(Find("ExitPrompt"));
 		PressEscape();
 		Assert.NotNull(Find("ExitPrompt"));
 		Assert.False(Host.quit);
-		Scenes.Run(1);
+		Host.Run(1);
 		PressEscape();
 		Assert.True(Host.quit);
 	}
@@ -269,14 +269,14 @@ public class LanguageAndTitleTests : StartTest
 	{
 		Load("Splash");
 		UISprite splash = Find("Splash").GetComponent<UISprite>();
-		Scenes.Run(0.5f);
+		Host.Run(0.5f);
 		Assert.Equal(0.5f, splash.color.a, 1);
-		Scenes.Run(1.4f);
+		Host.Run(1.4f);
 		Assert.Equal(1, splash.color.a);
-		Scenes.Run(0.6f);
+		Host.Run(0.6f);
 		Assert.Equal(0.5f, splash.color.a, 1);
 		Assert.Equal("Splash", Application.loadedLevelName);
-		Scenes.Run(0.6f);
+		Host.Run(0.6f);
 		Assert.Equal("Story", Application.loadedLevelName);
 	}
 
@@ -285,7 +285,7 @@ public class LanguageAndTitleTests : StartTest
 	{
 		LoadStart();
 		Transform title = Find("Main Camera").transform;
-		Scenes.Run(1);
+		Host.Run(1);
 		Vector3 drift = title.position - new Vector3(0, 5, -10);
 		Assert.InRange(Mathf.Abs(drift.x), 0.09f, 0.11f);
 		Assert.Equal(Mathf.Abs(drift.x), Mathf.Abs(drift.y), 4);
@@ -293,22 +293,22 @@ public class LanguageAndTitleTests : StartTest
 
 		CameraOrbit orbit = Find("OrbitCamera").GetComponent<CameraOrbit>();
 		float yaw = orbit.transform.eulerAngles.y;
-		Scenes.Run(1);
+		Host.Run(1);
 		Assert.Equal(yaw + 3, orbit.transform.eulerAngles.y, 1);
 		Assert.Equal(10, orbit.transform.eulerAngles.x, 1);
 
 		yaw = orbit.transform.eulerAngles.y;
 		Input.SetTouches(new Touch(Vector2.zero, new Vector2(10, 0), TouchPhase.Moved));
-		Scenes.Run(0.02f);
+		Host.Run(0.02f);
 		Assert.Equal(yaw + 5 + 0.06f, orbit.transform.eulerAngles.y, 2);
 
 		Input.SetTouches(Finger(100, 10), Finger(-100, -10));
-		Scenes.Run(0.02f);
+		Host.Run(0.02f);
 		Assert.Equal(2, orbit.distance);
 		for (int spread = 90; spread > 60; spread -= 10)
 		{
 			Input.SetTouches(Finger(spread, 10), Finger(-spread, -10));
-			Scenes.Run(0.02f);
+			Host.Run(0.02f);
 		}
 		Assert.Equal(6, orbit.distance);
 		Input.SetTouches();

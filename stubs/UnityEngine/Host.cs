@@ -159,6 +159,7 @@ namespace UnityEngine
 						rb.Step(Time.deltaTime);
 					}
 				}
+				Physics.Step();
 			}
 			Time.EndFixedSteps();
 			foreach (MonoBehaviour mb in Running(true))
@@ -203,13 +204,6 @@ namespace UnityEngine
 			{
 				Frame(dt);
 			}
-		}
-
-		/// <summary>Sends OnTriggerEnter both ways between two objects, as a physics contact would.</summary>
-		public static void Trigger(GameObject a, GameObject b)
-		{
-			Send(a, "OnTriggerEnter", b.collider);
-			Send(b, "OnTriggerEnter", a.collider);
 		}
 
 		/// <summary>Runs at the start of the next frame, as a plug-in's callbacks reach the scripts.</summary>

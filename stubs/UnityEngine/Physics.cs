@@ -1,6 +1,8 @@
 // Stand-in for the game engine's physics (Unity 4.x API), not a physics engine: a Rigidbody adds its
-// forces into velocity and position at each fixed step; contacts and triggers are messages the host
-// sends with the Collision it fills; Raycast tests a ray against the scene's sphere and box colliders.
+// forces and torques into velocity, position, spin and rotation at each fixed step; a moving sphere
+// (the ball) finds its contacts with the scene's sphere and unrotated box colliders, is held out of
+// solid ones, and both objects get the engine's contact messages; Raycast tests a ray against the
+// same colliders.
 using System;
 using System.Collections.Generic;
 
@@ -15,7 +17,10 @@ namespace UnityEngine
 		public bool useGravity = true;
 		public bool isKinematic;
 		public Vector3 centerOfMass;
+		public Vector3 angularVelocity;
+		public float maxAngularVelocity = 7;
 		Vector3 force;
+		Vector3 torque;
 
 		public Vector3 position
 		{
@@ -28,9 +33,10 @@ namespace UnityEngine
 			force += f;
 		}
 
-		/// <summary>No rotation is simulated.</summary>
+		/// <summary>A torque about the body's own axes; its inertia is taken as its mass.</summary>
 		public void AddRelativeTorque(Vector3 t)
 		{
+			torque += transform.rotation * t;
 		}
 
 		public void WakeUp()
@@ -40,7 +46,9 @@ namespace UnityEngine
 		internal void Step(float dt)
 		{
 			Vector3 applied = force;
+			Vector3 turn = torque;
 			force = Vector3.zero;
+			torque = Vector3.zero;
 			if (isKinematic)
 			{
 				return;
@@ -49,6 +57,8 @@ namespace UnityEngine
 			velocity += acceleration * dt;
 			velocity = velocity * Mathf.Clamp01(1 - drag * dt);
 			transform.position += velocity * dt;
+			angularVelocity = Vector3.ClampMagnitude((angularVelocity + turn / mass * dt) * Mathf.Clamp01(1 - angularDrag * dt), maxAngularVelocity);
+			transform.rotation = Quaternion.Euler(angularVelocity * (dt * 180 / Mathf.PI)) * transform.rotation;
 		}
 	}
 
@@ -63,6 +73,12 @@ namespace UnityEngine
 		public Vector3 center;
 
 		internal abstract bool Raycast(Ray ray, out float distance);
+
+		/// <summary>
+		/// Whether a sphere at c of radius r touches this collider; the contact's normal points out of
+		/// this collider toward the sphere, and depth is how far the sphere reaches in.
+		/// </summary>
+		internal abstract bool Touches(Vector3 c, float r, out ContactPoint contact, out float depth);
 	}
 
 	public class SphereCollider : Collider
@@ -82,6 +98,16 @@ namespace UnityEngine
 			float half = Mathf.Sqrt(radius * radius - apart);
 			distance = along - half >= 0 ? along - half : along + half;
 			return distance >= 0;
+		}
+
+		internal override bool Touches(Vector3 c, float r, out ContactPoint contact, out float depth)
+		{
+			Vector3 o = transform.position + center;
+			float apart = Vector3.Distance(c, o);
+			Vector3 normal = apart > 1e-6f ? (c - o) / apart : Vector3.up;
+			contact = new ContactPoint(o + normal * radius, normal);
+			depth = r + radius - apart;
+			return depth >= 0;
 		}
 	}
 
@@ -115,6 +141,28 @@ namespace UnityEngine
 			distance = near >= 0 ? near : far;
 			return near <= far && distance >= 0;
 		}
+
+		internal override bool Touches(Vector3 c, float r, out ContactPoint contact, out float depth)
+		{
+			Vector3 o = transform.position + center;
+			Vector3 half = size / 2;
+			Vector3 nearest = new Vector3(Mathf.Clamp(c.x, o.x - half.x, o.x + half.x), Mathf.Clamp(c.y, o.y - half.y, o.y + half.y), Mathf.Clamp(c.z, o.z - half.z, o.z + half.z));
+			float apart = Vector3.Distance(c, nearest);
+			if (apart > 1e-6f)
+			{
+				contact = new ContactPoint(nearest, (c - nearest) / apart);
+				depth = r - apart;
+				return depth >= 0;
+			}
+			// The centre is inside: the sphere leaves by the nearest face.
+			Vector3 rel = c - o;
+			Vector3 gap = new Vector3(half.x - Math.Abs(rel.x), half.y - Math.Abs(rel.y), half.z - Math.Abs(rel.z));
+			Vector3 normal = gap.y <= gap.x && gap.y <= gap.z ? new Vector3(0, Math.Sign(rel.y) >= 0 ? 1 : -1, 0)
+				: gap.x <= gap.z ? new Vector3(Math.Sign(rel.x) >= 0 ? 1 : -1, 0, 0) : new Vector3(0, 0, Math.Sign(rel.z) >= 0 ? 1 : -1);
+			depth = r + Math.Min(gap.x, Math.Min(gap.y, gap.z));
+			contact = new ContactPoint(c + normal * (depth - r), normal);
+			return true;
+		}
 	}
 
 	public struct ContactPoint
@@ -129,7 +177,7 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>A contact as the host reports it: the other collider, the relative velocity, the contacts.</summary>
+	/// <summary>A contact as the physics step reports it: the other collider, the relative velocity, the contacts.</summary>
 	public class Collision
 	{
 		public Collider collider;
@@ -169,6 +217,84 @@ namespace UnityEngine
 	public static class Physics
 	{
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+		// Each moving sphere's collider with the collider it touched at the last fixed step.
+		static HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
+
+		/// <summary>
+		/// After the bodies have moved: each sphere with a rigidbody finds what it touches; a solid
+		/// collider holds it out and takes the velocity into it. Then both objects get OnCollision- or
+		/// OnTrigger- Enter on the first touch, Stay while they touch and Exit when they part.
+		/// </summary>
+		internal static void Step()
+		{
+			Collider[] colliders = Object.FindObjectsOfType<Collider>();
+			HashSet<Tuple<Collider, Collider>> now = new HashSet<Tuple<Collider, Collider>>();
+			List<Action> messages = new List<Action>();
+			foreach (Collider mover in colliders)
+			{
+				SphereCollider ball = mover as SphereCollider;
+				Rigidbody rb = mover.rigidbody;
+				if (ball == null || ball.isTrigger || rb == null)
+				{
+					continue;
+				}
+				foreach (Collider other in colliders)
+				{
+					ContactPoint contact;
+					float depth;
+					if (other.gameObject == mover.gameObject || !other.Touches(mover.transform.position + ball.center, ball.radius, out contact, out depth))
+					{
+						continue;
+					}
+					Vector3 otherVelocity = other.rigidbody != null ? other.rigidbody.velocity : Vector3.zero;
+					Vector3 impact = rb.velocity - otherVelocity;
+					if (!other.isTrigger && !rb.isKinematic)
+					{
+						rb.transform.position += contact.normal * depth;
+						float into = Vector3.Dot(impact, contact.normal);
+						if (into < 0)
+						{
+							rb.velocity -= contact.normal * into;
+						}
+					}
+					Tuple<Collider, Collider> pair = Tuple.Create(mover, other);
+					now.Add(pair);
+					bool entered = !touching.Contains(pair);
+					// A first touch reports the impact; a lasting one the sliding that is left.
+					Vector3 relative = entered ? impact : rb.velocity - otherVelocity;
+					messages.Add(() => Tell(mover, other, entered ? "Enter" : "Stay", relative, contact));
+				}
+			}
+			foreach (Tuple<Collider, Collider> pair in touching)
+			{
+				Collider mover = pair.Item1, other = pair.Item2;
+				if (!now.Contains(pair) && !Object.IsNull(mover) && !Object.IsNull(other) && Host.IsLive(mover.gameObject) && Host.IsLive(other.gameObject)
+					&& mover.gameObject.activeInHierarchy && other.gameObject.activeInHierarchy)
+				{
+					Vector3 relative = mover.rigidbody.velocity - (other.rigidbody != null ? other.rigidbody.velocity : Vector3.zero);
+					messages.Add(() => Tell(mover, other, "Exit", relative, null));
+				}
+			}
+			touching = now;
+			foreach (Action message in messages)
+			{
+				message();
+			}
+		}
+
+		static void Tell(Collider mover, Collider other, string phase, Vector3 relative, ContactPoint? contact)
+		{
+			if (other.isTrigger)
+			{
+				Host.Send(other.gameObject, "OnTrigger" + phase, mover);
+				Host.Send(mover.gameObject, "OnTrigger" + phase, other);
+				return;
+			}
+			ContactPoint[] here = contact.HasValue ? new[] { contact.Value } : new ContactPoint[0];
+			ContactPoint[] there = contact.HasValue ? new[] { new ContactPoint(contact.Value.point, -contact.Value.normal) } : new ContactPoint[0];
+			Host.Send(mover.gameObject, "OnCollision" + phase, new Collision(other, relative, here));
+			Host.Send(other.gameObject, "OnCollision" + phase, new Collision(mover, -relative, there));
+		}
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
