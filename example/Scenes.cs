@@ -131,7 +131,6 @@ public static class Scenes
 		Button("ButtonSelect", pause, "OnPressSelect");
 		Button("ButtonSettings", pause, "OnPressSettings");
 		Button("ButtonAbout", pause, "OnPressAbout");
-		Button("ButtonLeaderboard", pause, "OnPressLeaderBoard");
 
 		GameObject settings = Panel("PanelSettings", ui);
 		GameObject controlType = Make("ControlTypeCheckbox", settings);
@@ -178,6 +177,7 @@ public static class Scenes
 		Button("ButtonShareResultNo", shareSet, "OnPressShareResultNo");
 		Make("ShareResultSet", win);
 		Make("UINewRecordResult", win).AddComponent<UITweener>();
+		Button("ButtonLeaderboard", win, "OnPressLeaderBoard");
 
 		GameObject lose = Panel("PanelGameOverLose", ui);
 		Button("ButtonRetryLose", lose, "OnPressRetry");
@@ -221,9 +221,9 @@ public static class Scenes
 			Button("Button" + link, start, "OnPress" + link, "UI Root");
 		}
 		GameObject profile = Panel("PanelProfile", ui);
-		Make("IDInput", profile).AddComponent<UIInput>();
-		Make("CountryInput", profile).AddComponent<UIInput>();
-		Make("CheatCodeInput", profile).AddComponent<UIInput>();
+		TextField("IDInput", profile, "OnSubmitID");
+		TextField("CountryInput", profile, "OnSubmitCountry");
+		TextField("CheatCodeInput", profile, "OnSubmitCheatCode");
 		Button("ButtonExitProfile", profile, "OnPressExitProfile", "UI Root");
 	}
 
@@ -491,6 +491,14 @@ public static class Scenes
 		UIButtonMessage release = go.AddComponent<UIButtonMessage>();
 		release.functionName = "OnRelease" + action;
 		release.trigger = UIButtonMessage.Trigger.OnRelease;
+	}
+
+	// A text field whose submits go to UI Root's functionName.
+	static void TextField(string name, GameObject panel, string functionName)
+	{
+		UIInput input = Make(name, panel).AddComponent<UIInput>();
+		input.eventReceiver = panel.transform.parent.gameObject;
+		input.functionName = functionName;
 	}
 
 	static void Checkbox(string name, GameObject parent, string functionName)

@@ -103,6 +103,14 @@ public abstract class LevelTest : GameTest
 		Assert.True(done());
 	}
 
+	/// <summary>Puts the ball where it touches the goal at the next step, so the clock stops at the time given.</summary>
+	protected static void FinishAt(float seconds)
+	{
+		level.time = seconds;
+		Place(0, 109.5f);
+		Host.Run(12);
+	}
+
 	/// <summary>Puts the ball, at rest, where a part of the level is to be tried.</summary>
 	protected static void Place(float x, float z)
 	{

@@ -308,14 +308,6 @@ public class FinishTests : LevelTest
 		Assert.Equal("10/10", Text("CoinInGame"));
 	}
 
-	// The ball is put where it touches the goal at the next step, so the clock stops at the time given.
-	static void FinishAt(float seconds)
-	{
-		level.time = seconds;
-		Place(0, 109.5f);
-		Host.Run(12);
-	}
-
 	[Theory]
 	[InlineData(120f, 3, 30)]
 	[InlineData(120.5f, 2, 20)]
@@ -472,7 +464,7 @@ public class PauseMenuTests : LevelTest
 	}
 
 	[Fact]
-	public void CalibrateAboutAndThisLevelsLeaderboard()
+	public void CalibrateAndAbout()
 	{
 		StartLevel();
 		Click("ButtonCalibrateInGame");
@@ -491,9 +483,18 @@ public class PauseMenuTests : LevelTest
 		Assert.Equal("PanelAbout", panel);
 		Click("ButtonExitAbout");
 		Assert.Equal("PanelPause", panel);
+	}
+
+	[Fact]
+	public void TheResultPanelShowsThisLevelsLeaderboardAndComesBack()
+	{
+		StartLevel();
+		FinishAt(100);
 		Click("ButtonLeaderboard");
 		Assert.Equal("PanelLeaderboardFake", panel);
 		Assert.Equal("第 1 关  初次滚动", Text("LeaderboardIndex"));
+		Click("ButtonExitLeaderboard");
+		Assert.Equal("PanelGameOverWin", panel);
 	}
 }
 

@@ -182,6 +182,11 @@ public class LoadingAndLeaderboardTests : StartTest
 // Jobs 18 to 20: profile and codes, links, exit.
 public class ProfileLinksAndExitTests : StartTest
 {
+	static void Type(string field, string typed)
+	{
+		Find(field).GetComponent<UIInput>().Submit(typed);
+	}
+
 	[Fact]
 	public void ProfileFieldsComeFromTheSaveAndGoBackWithTheCodes()
 	{
@@ -192,21 +197,24 @@ public class ProfileLinksAndExitTests : StartTest
 		Assert.Equal("PanelProfile", panel);
 		Assert.Equal("Player", Find("IDInput").GetComponent<UIInput>().text);
 		Assert.Equal("Norway", Find("CountryInput").GetComponent<UIInput>().text);
-		ui.SendMessage("OnSubmitID", "Roller");
-		ui.SendMessage("OnSubmitCountry", "Chile");
+		Type("IDInput", "Roller");
+		Type("CountryInput", "Chile");
 		Assert.Equal("Roller", user.id);
 		Assert.Equal("Chile", user.country);
-
-		ui.OnSubmitCheatCode("SOMETHING_ELSE");
-		Assert.Equal(0, user.coin);
-		Assert.False(SystemData.noAD);
-		ui.OnSubmitCheatCode("CHEAT_CODE_COINS");
-		Assert.Equal(1000000, user.coin);
-		Assert.Equal("GetCoin", NGUITools.lastSound.name);
-		ui.OnSubmitCheatCode("CHEAT_CODE_NO_ADS");
-		Assert.True(SystemData.noAD);
 		Click("ButtonExitProfile");
 		Assert.Equal("PanelStart", panel);
+		Click("ButtonProfile");
+		Assert.Equal("Roller", Find("IDInput").GetComponent<UIInput>().text);
+		Assert.Equal("Chile", Find("CountryInput").GetComponent<UIInput>().text);
+
+		Type("CheatCodeInput", "SOMETHING_ELSE");
+		Assert.Equal(0, user.coin);
+		Assert.False(SystemData.noAD);
+		Type("CheatCodeInput", "CHEAT_CODE_COINS");
+		Assert.Equal(1000000, user.coin);
+		Assert.Equal("GetCoin", NGUITools.lastSound.name);
+		Type("CheatCodeInput", "CHEAT_CODE_NO_ADS");
+		Assert.True(SystemData.noAD);
 	}
 
 	[Fact]

@@ -154,9 +154,21 @@ public class UISlider : MonoBehaviour
 	}
 }
 
+/// <summary>A text field; Submit is the player's typing, ended with Return.</summary>
 public class UIInput : MonoBehaviour
 {
 	public string text = "";
+	public GameObject eventReceiver;
+	public string functionName = "OnSubmit";
+
+	public void Submit(string typed)
+	{
+		text = typed;
+		if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
+		{
+			eventReceiver.SendMessage(functionName, typed, SendMessageOptions.DontRequireReceiver);
+		}
+	}
 }
 
 public class UIRoot : MonoBehaviour
