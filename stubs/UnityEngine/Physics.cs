@@ -157,8 +157,8 @@ namespace UnityEngine
 			// The centre is inside: the sphere leaves by the nearest face.
 			Vector3 rel = c - o;
 			Vector3 gap = new Vector3(half.x - Math.Abs(rel.x), half.y - Math.Abs(rel.y), half.z - Math.Abs(rel.z));
-			Vector3 normal = gap.y <= gap.x && gap.y <= gap.z ? new Vector3(0, Math.Sign(rel.y) >= 0 ? 1 : -1, 0)
-				: gap.x <= gap.z ? new Vector3(Math.Sign(rel.x) >= 0 ? 1 : -1, 0, 0) : new Vector3(0, 0, Math.Sign(rel.z) >= 0 ? 1 : -1);
+			Vector3 normal = gap.y <= gap.x && gap.y <= gap.z ? new Vector3(0, rel.y >= 0 ? 1 : -1, 0)
+				: gap.x <= gap.z ? new Vector3(rel.x >= 0 ? 1 : -1, 0, 0) : new Vector3(0, 0, rel.z >= 0 ? 1 : -1);
 			depth = r + Math.Min(gap.x, Math.Min(gap.y, gap.z));
 			contact = new ContactPoint(c + normal * (depth - r), normal);
 			return true;
@@ -246,8 +246,7 @@ namespace UnityEngine
 					{
 						continue;
 					}
-					Vector3 otherVelocity = other.rigidbody != null ? other.rigidbody.velocity : Vector3.zero;
-					Vector3 impact = rb.velocity - otherVelocity;
+					Vector3 impact = Relative(mover, other);
 					if (!other.isTrigger && !rb.isKinematic)
 					{
 						rb.transform.position += contact.normal * depth;
@@ -261,7 +260,7 @@ namespace UnityEngine
 					now.Add(pair);
 					bool entered = !touching.Contains(pair);
 					// A first touch reports the impact; a lasting one the sliding that is left.
-					Vector3 relative = entered ? impact : rb.velocity - otherVelocity;
+					Vector3 relative = entered ? impact : Relative(mover, other);
 					messages.Add(() => Tell(mover, other, entered ? "Enter" : "Stay", relative, contact));
 				}
 			}
@@ -271,7 +270,7 @@ namespace UnityEngine
 				if (!now.Contains(pair) && !Object.IsNull(mover) && !Object.IsNull(other) && Host.IsLive(mover.gameObject) && Host.IsLive(other.gameObject)
 					&& mover.gameObject.activeInHierarchy && other.gameObject.activeInHierarchy)
 				{
-					Vector3 relative = mover.rigidbody.velocity - (other.rigidbody != null ? other.rigidbody.velocity : Vector3.zero);
+					Vector3 relative = Relative(mover, other);
 					messages.Add(() => Tell(mover, other, "Exit", relative, null));
 				}
 			}
@@ -280,6 +279,12 @@ namespace UnityEngine
 			{
 				message();
 			}
+		}
+
+		// The mover's velocity less the other's; a collider without a rigidbody stands still.
+		static Vector3 Relative(Collider mover, Collider other)
+		{
+			return mover.rigidbody.velocity - (other.rigidbody != null ? other.rigidbody.velocity : Vector3.zero);
 		}
 
 		static void Tell(Collider mover, Collider other, string phase, Vector3 relative, ContactPoint? contact)
