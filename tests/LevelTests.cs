@@ -529,18 +529,24 @@ public class LevelPartTests : LevelTest
 	{
 		StartLevel();
 		GameObject platform = Find("PlatformUnstable");
-		Place(30, 20);
-		Roll(right, () => ball.transform.position.x > 37);
-		Host.Run(0.6f);
-		Assert.True(platform.rigidbody.isKinematic);
-		Host.Run(0.6f);
-		Assert.False(platform.rigidbody.isKinematic);
-		Roll(hold, () => ball == null);
-		Assert.True(platform.transform.position.y < -10);
+		for (int touch = 0; touch < 2; touch++)
+		{
+			Place(30, 20);
+			Roll(right, () => platform.GetComponent<PlatformUnstable>().hasBall);
+			float landed = Time.time;
+			Host.Run(0.6f);
+			Assert.Equal(new Vector3(38, -0.25f, 20), platform.transform.position);
+			Roll(hold, () => !platform.rigidbody.isKinematic);
+			Assert.Equal(1, Time.time - landed, 0.1f);
+			float y = platform.transform.position.y;
+			Host.Run(0.2f);
+			Assert.Equal(-Physics.gravity.y * 0.2f * 0.2f / 2, y - platform.transform.position.y, 0.1f);
+			Roll(hold, () => ball == null);
 
-		Host.Run(2.1f);
-		Assert.Equal(new Vector3(38, -0.25f, 20), platform.transform.position);
-		Assert.True(platform.rigidbody.isKinematic);
+			Host.Run(2.1f);
+			Assert.Equal(new Vector3(38, -0.25f, 20), platform.transform.position);
+			Assert.True(platform.rigidbody.isKinematic);
+		}
 	}
 
 	[Theory]
@@ -591,6 +597,8 @@ public class LevelPartTests : LevelTest
 		Place(20, 37);
 		Roll(forward, () => ball.transform.position.z > 60);
 		Assert.Equal(new Vector3(20, 1, 80), ball.transform.position);
+		Host.Run(0.1f);
+		Assert.Equal(0, ball.rigidbody.velocity.z, 1);
 		Assert.False(partner.available);
 		Host.Run(1.8f);
 		Assert.True(ball.transform.position.z > 75);

@@ -51,6 +51,8 @@ namespace UnityEngine
 			torque = Vector3.zero;
 			if (isKinematic)
 			{
+				velocity = Vector3.zero;
+				angularVelocity = Vector3.zero;
 				return;
 			}
 			Vector3 acceleration = applied / mass + (useGravity ? Physics.gravity : Vector3.zero);
