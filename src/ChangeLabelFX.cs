@@ -12,6 +12,8 @@ public class ChangeLabelFX : MonoBehaviour
 	
 	UITweener[] tweeners;	
 	UILabel label;
+	IEnumerator transition;
+	int valTarget;
 			
 	void Awake()
 	{	
@@ -36,18 +38,22 @@ public class ChangeLabelFX : MonoBehaviour
 		
 	public void ChangeLabelGradually(int valTo,float step,bool isFromZero,bool isTween)
 	{
-		StartCoroutine(TextTransition(valTo,step,isFromZero));
+		// A new count replaces one still running, so only one coroutine writes the label.
+		if(transition!=null){StopCoroutine(transition);}
+		valTarget=valTo;
+		transition=TextTransition(valTo,step,isFromZero);
+		StartCoroutine(transition);
 		if(isTween && tweeners.Length!=0){StartCoroutine(StartTween());}
 	}
 	
 	public void ChangeLabelGradually(int valIncre,float step,bool isTween)
 	{
 		
-		// Relative change: parses the current text, so the label must hold a plain integer or
-		// int.Parse throws.
+		// Relative change: a count still running jumps to its target first. Parses the current
+		// text, so the label must hold a plain integer or int.Parse throws.
+		if(transition!=null){label.text=valTarget.ToString();}
 		int valTo=int.Parse(label.text)+valIncre;
-		StartCoroutine(TextTransition(valTo,step,false));
-		if(isTween && tweeners.Length!=0){StartCoroutine(StartTween());}
+		ChangeLabelGradually(valTo,step,false,isTween);
 	}
 	
 	public void ChangeLabel(int val,bool isTween)
@@ -109,6 +115,7 @@ public class ChangeLabelFX : MonoBehaviour
 		// Always ends on the exact target, since the float counter overshoots and is truncated
 		// while counting; equal values jump straight here.
 		label.text=valTo.ToString();
+		transition=null;
 	}
 	
 	/// <summary>

@@ -363,6 +363,7 @@ public class FinishTests : LevelTest
 		Click("ButtonShareResult");
 		Host.Run(2);
 		Assert.Equal(85, GameDataControl.gameData.userData.coin);
+		Assert.Equal("85", Text("GetCoin/Label"));
 		Assert.Single(JavaSide.MyShare.sharedFiles);
 		Assert.True(GameDataControl.gameData.userData.shared);
 		Assert.Equal(Color.white, Find("ButtonNextLevel").transform.Find("Background").GetComponent<UISprite>().color);

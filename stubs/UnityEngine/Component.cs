@@ -139,6 +139,11 @@ namespace UnityEngine
 			Host.StopCoroutines(this, methodName);
 		}
 
+		public void StopCoroutine(IEnumerator routine)
+		{
+			Host.StopCoroutine(routine);
+		}
+
 		public static void print(object message)
 		{
 			Debug.Log(message);

@@ -535,6 +535,16 @@ namespace UnityEngine
 			}
 		}
 
+		internal static void StopCoroutine(IEnumerator routine)
+		{
+			Coroutine co = coroutines.Find(c => c.routine == routine);
+			if (co != null)
+			{
+				co.done = true;
+				coroutines.Remove(co);
+			}
+		}
+
 		// Runs a routine to its next yield and records what it waits for.
 		static void Step(Coroutine co)
 		{
