@@ -79,12 +79,13 @@ public abstract class ISN_Singleton<T> : MonoBehaviour where T : MonoBehaviour
 
 
 	/// <summary>
-	/// Any destruction, including one caused by a scene change, sets the quitting flag.
+	/// Only the destruction of the instance itself clears it; the quitting flag is set on quit.
 	/// </summary>
 	protected void OnDestroy() {
 
-						_instance = null;
-						applicationIsQuitting = true;
+						if (_instance == this) {
+								_instance = null;
+						}
 
 
 		}

@@ -180,16 +180,22 @@ public class SoundTests : SelectTest
 	}
 
 	[Fact]
-	public void SingletonFindsOrCreatesItsComponentAndAnswersNullOnceDestroyed()
+	public void SingletonFindsOrCreatesItsComponentOutlivesADuplicateAndAnswersNullAfterQuit()
 	{
 		Jukebox placed = new GameObject("Placed").AddComponent<Jukebox>();
 		Assert.Same(placed, Jukebox.Instance);
 		Assert.True(Jukebox.HasInstance);
 		Assert.Equal("Organ", Organ.Instance.gameObject.name);
 
+		Object.Destroy(new GameObject("Duplicate").AddComponent<Jukebox>().gameObject);
+		Host.Frame(0.02f);
+		Assert.Same(placed, Jukebox.Instance);
 		Object.Destroy(placed.gameObject);
 		Host.Frame(0.02f);
-		Assert.Null(Jukebox.Instance);
 		Assert.False(Jukebox.HasInstance);
+		Assert.Equal("Jukebox", Jukebox.Instance.gameObject.name);
+
+		Application.Quit();
+		Assert.Null(Jukebox.Instance);
 	}
 }

@@ -35,6 +35,10 @@ namespace UnityEngine
 		public static void Quit()
 		{
 			Host.quit = true;
+			foreach (MonoBehaviour mb in Host.behaviours.ToArray())
+			{
+				Host.InvokeMethod(mb, "OnApplicationQuit", null, true);
+			}
 			Console.WriteLine("Application.Quit");
 		}
 
