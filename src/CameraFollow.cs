@@ -89,7 +89,7 @@ public class CameraFollow : MonoBehaviour
 
             // Any touch or click skips the rest of the preview. The follow Lerp then eases the
             // camera from wherever it stopped.
-            if (Input.touchCount > 0 || Input.GetMouseButtonDown(0))
+            if (Input.touchCount > 0 || Input.GetMouseButton(0))
             {
                 preview = false;
                 countTime = 0;
@@ -103,6 +103,8 @@ public class CameraFollow : MonoBehaviour
                 return;
             }
 
+            wantedRot = Quaternion.Euler(y, x, 0);
+            wantedPos = (wantedRot * new Vector3(0.0f, 0.0f, -distance)) + target.position;
             if (shake)
             {
                 countShakeInterval += Time.deltaTime;
@@ -113,8 +115,6 @@ public class CameraFollow : MonoBehaviour
                 }
             }
 
-            wantedRot = Quaternion.Euler(y, x, 0);
-            wantedPos = (wantedRot * new Vector3(0.0f, 0.0f, -distance)) + target.position;
             // The factor is 15 * deltaTime, about 0.3 at the 0.02 s fixed step, so the camera
             // covers roughly 30% of the remaining gap each step.
             camTf.rotation = Quaternion.Lerp(camTf.rotation, wantedRot, camSpeed * Time.deltaTime);

@@ -62,10 +62,10 @@ public class MarbleControl : MonoBehaviour {
                 float relativeSign = 1;
                 if (relativeZ < 0)
                     relativeSign = -relativeSign;
-                // A baseline of exactly ±1 would make the divisor below zero; the nudge keeps it
+                // A baseline of exactly ±1 would make the divisor zero; the nudge toward 0 keeps it
                 // finite.
                 if (relativeZ == relativeSign)
-                    relativeZ = relativeZ + 0.001f;
+                    relativeZ = relativeZ - relativeSign * 0.001f;
 
                 // Rescales tilt so the baseline gives 0 and the same-side extreme gives 1, e.g.
                 // base 0.3, reading 0.65 → 0.35 / 0.7 = 0.5.

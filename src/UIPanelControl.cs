@@ -35,7 +35,7 @@ public class UIPanelControl : MonoBehaviour
     public GameObject uiTipSprite;
     public GameObject uiLoadingBar;
 
-    private float doubleClickStart = 0.0f;
+    private float doubleClickStart = float.MinValue;
     private float doubleClickTime = 2.0f;
 
     void Awake()
