@@ -141,7 +141,7 @@ namespace UnityEngine
 
 		public void StopCoroutine(IEnumerator routine)
 		{
-			Host.StopCoroutine(routine);
+			Host.StopCoroutines(this, null, routine);
 		}
 
 		public static void print(object message)

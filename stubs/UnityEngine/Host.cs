@@ -523,25 +523,15 @@ namespace UnityEngine
 			return co;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, string methodName)
+		internal static void StopCoroutines(MonoBehaviour owner, string methodName, IEnumerator routine = null)
 		{
 			foreach (Coroutine co in coroutines.ToArray())
 			{
-				if (co.owner == (object)owner && (methodName == null || co.methodName == methodName))
+				if (co.owner == (object)owner && (methodName == null || co.methodName == methodName) && (routine == null || co.routine == routine))
 				{
 					co.done = true;
 					coroutines.Remove(co);
 				}
-			}
-		}
-
-		internal static void StopCoroutine(IEnumerator routine)
-		{
-			Coroutine co = coroutines.Find(c => c.routine == routine);
-			if (co != null)
-			{
-				co.done = true;
-				coroutines.Remove(co);
 			}
 		}
 
