@@ -203,7 +203,7 @@ public class LevelCenter : MonoBehaviour {
 		yield return new WaitForSeconds(1f);
 		CountDown("Ready");
 		// Real seconds are used so this wait still ends when timeScale is 0.
-		yield return StartCoroutine(MyTools.WaitForRealSeconds(3f/3));
+		yield return StartCoroutine(MyTools.WaitForRealSeconds(1f));
 		CountDown("Go");
 		// Calibration happens at "Go", so the way the player holds the device when play begins
 		// counts as level.
@@ -824,10 +824,8 @@ public class LevelCenter : MonoBehaviour {
 
 	void OnActivateControlType(bool state) {
 		if(state) {
-			int controlType = 0;
-
 			string[] name_sp =  UICheckbox.current.name.Split('_');
-			controlType = int.Parse(name_sp[0]);
+			int controlType = int.Parse(name_sp[0]);
 			print("controlType = " + controlType);
 
 			// Choosing tilt control takes a new neutral point from the current device angle.

@@ -113,7 +113,7 @@ public class SelectCenter : MonoBehaviour
 		purchaseData[3] = new PurchaseData("unlock_all", "解锁全部内容（霸王权限）", "unlock_all", "49.99");
 
 		levelButtonActiveColor = uiLevelButtonPrefab.transform.Find("Background").GetComponent<UISprite>().color;
-		levelButtonInActiveColor = new Color(0.5f,0.5f,0.5f);
+		levelButtonInActiveColor = Color.gray;
 
 		ballBase = GameObject.Find("BallBase");
 
@@ -184,7 +184,7 @@ public class SelectCenter : MonoBehaviour
 			levelButtons[i] = uiLevelButtonPlace.transform.Find(i.ToString());
 		}
 		
-		maxLevelPage = Mathf.CeilToInt((float)GameDataControl.gameData.levelDataSaveArray.Length / (float)levelButtons.Length) - 1;
+		maxLevelPage = Mathf.CeilToInt((float)GameDataControl.gameData.levelDataSaveArray.Length / levelButtons.Length) - 1;
 		//因为大于1关的level都是锁住的，所以还需要多生成一页
 		maxLevelPage++;
 		
@@ -272,7 +272,7 @@ public class SelectCenter : MonoBehaviour
 				int levelIndex = GameDataControl.gameData.userData.levelPageIndex * levelButtons.Length + i;
 				GameObject newLevelButton = Instantiate(uiLevelButtonPrefab,levelButtons[i].position,Quaternion.identity)as GameObject;
 				newLevelButton.transform.parent = levelButtons[i];
-				newLevelButton.transform.localScale = new Vector3(1f,1f,1f);
+				newLevelButton.transform.localScale = Vector3.one;
 				newLevelButton.transform.localPosition = Vector3.zero;
 				newLevelButton.GetComponentInChildren<UILabel>().text = (levelIndex + 1).ToString();
 				if (!GameDataControl.gameData.levelDataSaveArray[levelIndex].locked)
@@ -513,7 +513,7 @@ public class SelectCenter : MonoBehaviour
 		{
 			Destroy(currentBall);
 		}
-		currentBall = Instantiate(BallDatabase.Instance.ballPrefabs[GameDataControl.gameData.userData.ballIndex], ballBase.transform.position,Quaternion.Euler(0,0,0))as GameObject;
+		currentBall = Instantiate(BallDatabase.Instance.ballPrefabs[GameDataControl.gameData.userData.ballIndex], ballBase.transform.position,Quaternion.identity)as GameObject;
 		currentBall.rigidbody.isKinematic = true;
 		currentBall.transform.parent = ballBase.transform;
 	}
@@ -662,7 +662,7 @@ public class SelectCenter : MonoBehaviour
 			PanelMessagePara panelPara = new PanelMessagePara("NeedPassPreviousLevel",null,3f,"PanelSelectLevel");
 			if (levelIndex == 10)
 			{
-				panelPara.key = "NeedStars_" + 1.ToString();
+				panelPara.key = "NeedStars_1";
 			}
 			UIPanelControl.Instance.ShowPanelMessage(panelPara);
 		}

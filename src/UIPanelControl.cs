@@ -92,7 +92,7 @@ public class UIPanelControl : MonoBehaviour
     /// </summary>
     void UpdateTip() {
         UnityEngine.Random.seed = System.DateTime.UtcNow.Second;
-        int tipID = (int)UnityEngine.Random.Range(0, SystemData.totalTipNumber);
+        int tipID = UnityEngine.Random.Range(0, SystemData.totalTipNumber);
         uiTipLabel.GetComponent<UILocalize>().SetKey("Tip" + tipID);
         uiTipSprite.GetComponent<UISprite>().spriteName = "Tip" + tipID + "_Pic";
     }
