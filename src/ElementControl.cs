@@ -69,10 +69,10 @@ public class ElementControl : MonoBehaviour
 		}
 	}
 	
-	public void DisplayImmediately(int num)
+	public void DisplayImmediately(int rate)
 	{
 		// -1 hides every element instead of showing an empty rating.
-		if(num==-1)
+		if(rate==-1)
 		{
 			for(int i=0;i<elements.Length;i++)
 			{
@@ -83,7 +83,7 @@ public class ElementControl : MonoBehaviour
 		for(int i=0;i<elements.Length;i++)
 		{
 			elements[i].gameObject.SetActive(true);
-			if(i<num)
+			if(i<rate)
 			{
 				elements[i].GetComponent<UISprite>().color=activeColor;
 			}else{

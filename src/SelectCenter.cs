@@ -557,8 +557,8 @@ public class SelectCenter : MonoBehaviour
 		}
 		
 		string s = BallDatabase.Instance.ballPrefabs[GameDataControl.gameData.userData.ballIndex].name;
-		string[] _s = s.Split('_');
-		uiBallDescription.GetComponentInChildren<UILabel>().GetComponent<UILocalize>().SetKey(_s[0] + "_Description");
+		string[] name_sp = s.Split('_');
+		uiBallDescription.GetComponentInChildren<UILabel>().GetComponent<UILocalize>().SetKey(name_sp[0] + "_Description");
 
 		if (GameDataControl.gameData.ballDataSaveArray[GameDataControl.gameData.userData.ballIndex].locked)
 		{
@@ -573,7 +573,7 @@ public class SelectCenter : MonoBehaviour
 			uiStartLevel.SetActive(true);
 		}
 		
-		uiMaxLifeIcon.GetComponent<UISprite>().spriteName = _s[0] + "_SmallIcon";
+		uiMaxLifeIcon.GetComponent<UISprite>().spriteName = name_sp[0] + "_SmallIcon";
 		uiMaxLifeIcon.GetComponent<UISprite>().MakePixelPerfect();
 		uiMaxLife.GetComponent<UILabel>().text = "x" + GameDataControl.gameData.ballDataSaveArray[GameDataControl.gameData.userData.ballIndex].life.ToString();
 	}

@@ -9,13 +9,13 @@ public class SetUIButtonMessageTarget : MonoBehaviour
 	
 	void Start ()
 	{
-		GameObject _LevelCenter=GameObject.Find(targetName);
-		if(_LevelCenter)
+		GameObject targetObject=GameObject.Find(targetName);
+		if(targetObject)
 		{
 			UIButtonMessage[] btns=GetComponents<UIButtonMessage>();
 			foreach(UIButtonMessage ui in btns)
 			{
-				ui.target=_LevelCenter;
+				ui.target=targetObject;
 			}
 		}else
 		{

@@ -10,10 +10,10 @@ public class SetUICheckBoxTarget : MonoBehaviour
 	
 	void Start()
 	{
-		GameObject _LevelCenter=GameObject.Find(targetName);
-		if(_LevelCenter)
+		GameObject targetObject=GameObject.Find(targetName);
+		if(targetObject)
 		{
-			GetComponent<UICheckbox>().eventReceiver=_LevelCenter;	
+			GetComponent<UICheckbox>().eventReceiver=targetObject;	
 		}else
 		{
 			print ("Cannot find "+targetName+" for "+gameObject.name+"'s checkbox eventReceiver");	

@@ -10,10 +10,10 @@ public class SetUISliderTarget : MonoBehaviour
 	
 	void Start()
 	{
-		GameObject _LevelCenter=GameObject.Find(targetName);
-		if(_LevelCenter)
+		GameObject targetObject=GameObject.Find(targetName);
+		if(targetObject)
 		{
-			GetComponent<UISlider>().eventReceiver=_LevelCenter;	
+			GetComponent<UISlider>().eventReceiver=targetObject;	
 		}else
 		{
 			print ("Cannot find "+targetName+" for "+gameObject.name+"'s slider eventReceiver");	
