@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 1: level start.
+// Level start.
 public class LevelStartTests : LevelTest
 {
 	[Fact]
@@ -76,7 +76,7 @@ public class LevelStartTests : LevelTest
 	}
 }
 
-// Job 2: ball control.
+// Ball control.
 public class BallControlTests : LevelTest
 {
 	[Fact]
@@ -197,7 +197,7 @@ public class BallControlTests : LevelTest
 	}
 }
 
-// Job 3: follow camera.
+// Follow camera.
 public class FollowCameraTests : LevelTest
 {
 	[Fact]
@@ -256,7 +256,7 @@ public class FollowCameraTests : LevelTest
 	}
 }
 
-// Job 4: damage and lives.
+// Damage and lives.
 public class DamageTests : LevelTest
 {
 	[Fact]
@@ -294,7 +294,7 @@ public class DamageTests : LevelTest
 	}
 }
 
-// Job 5: crystals and finish.
+// Crystals and finish.
 public class FinishTests : LevelTest
 {
 	[Fact]
@@ -392,7 +392,7 @@ public class FinishTests : LevelTest
 	}
 }
 
-// Job 6: pause menu and settings.
+// Pause menu and settings.
 public class PauseMenuTests : LevelTest
 {
 	[Fact]
@@ -499,7 +499,7 @@ public class PauseMenuTests : LevelTest
 	}
 }
 
-// Job 7: moving level parts.
+// Moving level parts.
 public class LevelPartTests : LevelTest
 {
 	[Fact]

@@ -29,7 +29,7 @@ public abstract class SelectTest : LevelTest
 	}
 }
 
-// Job 8: level pages.
+// Level pages.
 public class LevelPageTests : SelectTest
 {
 	[Fact]
@@ -89,7 +89,7 @@ public class LevelPageTests : SelectTest
 	}
 }
 
-// Jobs 9 and 10: ball choice, unlocking all levels.
+// Ball choice, unlocking all levels.
 public class BallChoiceTests : SelectTest
 {
 	[Fact]
@@ -182,7 +182,7 @@ public class BallChoiceTests : SelectTest
 	}
 }
 
-// Job 11: prize wheel.
+// Prize wheel.
 public class PrizeWheelTests : SelectTest
 {
 	[Fact]
@@ -239,7 +239,7 @@ public class PrizeWheelTests : SelectTest
 	}
 }
 
-// Job 12: shop.
+// Shop.
 public class ShopTests : SelectTest
 {
 	[Fact]
@@ -296,7 +296,7 @@ public class ShopTests : SelectTest
 	}
 }
 
-// Jobs 13 and 14: reminders, extra coins.
+// Reminders, extra coins.
 public class ReminderTests : SelectTest
 {
 	static void BackFromTheBalls()

@@ -3,7 +3,7 @@ using JavaSide;
 using UnityEngine;
 using Xunit;
 
-// Job 23: ads.
+// Ads.
 public class AdTests : SelectTest
 {
 	const string vungleInterstitial = "YOUR_VUNGLE_DEFAULT_PLACEMENT_ID";
@@ -149,7 +149,7 @@ public class AdTests : SelectTest
 	}
 }
 
-// Jobs 24 to 26: music, ISN_Singleton; the sounds are in the level tests, notifications in RulesTests and LevelPartTests.
+// Music, ISN_Singleton; the sounds are in the level tests, notifications in RulesTests and LevelPartTests.
 public class SoundTests : SelectTest
 {
 	[Fact]

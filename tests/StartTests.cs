@@ -31,7 +31,7 @@ public abstract class StartTest : LevelTest
 	}
 }
 
-// Job 15: panels.
+// Panels.
 public class PanelTests : StartTest
 {
 	class Caller : MonoBehaviour
@@ -95,7 +95,7 @@ public class PanelTests : StartTest
 	}
 }
 
-// Jobs 16 and 17: loading, leaderboard.
+// Loading, leaderboard.
 public class LoadingAndLeaderboardTests : StartTest
 {
 	[Fact]
@@ -179,7 +179,7 @@ public class LoadingAndLeaderboardTests : StartTest
 	}
 }
 
-// Jobs 18 to 20: profile and codes, links, exit.
+// Profile and codes, links, exit.
 public class ProfileLinksAndExitTests : StartTest
 {
 	static void Type(string field, string typed)
@@ -254,7 +254,7 @@ public class ProfileLinksAndExitTests : StartTest
 	}
 }
 
-// Jobs 21 and 22: language, splash and title cameras.
+// Language, splash and title cameras.
 public class LanguageAndTitleTests : StartTest
 {
 	[Fact]
